@@ -1,0 +1,365 @@
+using UnityEngine;
+
+public class GameManager : SingeltonBase<GameManager>
+{
+
+    public enum GameState
+    {
+        INTRO,
+        MAINMENU,
+        EPISODEMENU,
+        LEVELSELECTIONMENU,
+        VEHICLESELECTIONMENU,
+        CAMERAROTATION,
+        CRASHED,
+        TIMEOVER,
+        PAUSED,
+        GAMEPLAY,
+        RATEUS,
+        OUTOFCOINS,
+        STORE,
+        LEVELCOMPLETE,
+        LEVELSKIP,
+        LEVELSETTINGS,
+        LEVELEXIT,
+        THANKYOU,
+        EPISODEUNLOCK,
+        LOADING,
+        REWARDMENU,
+        UNLOCKALLLEVELS,
+        LOCKEDLEVELUNLOCK,
+        DOOROPENED,
+        TUTORIAL,
+        DOORCLOSED,
+        ATTACKINSTRUCTIONS,
+        Escape,
+        EVOLVEMENU,
+        FAMILYMENU,
+    }
+
+    public enum SoundState
+    {
+        BUTTONCLICKSOUND,
+        MUTESOUND,
+        UNMUTESOUND,
+        MENUSOUND,
+        QUESTCOMPLETIONSOUND,
+        LEVELUPSOUND,
+        STINGBOMBSOUND,
+        PREYEATSOUND,
+        PLAYERATTACKSOUND,
+        DIGSOUND,
+        PLAYERRUNSOUND,
+        PLAYERDEATHSOUND,
+        WATERSPLASHSOUND,
+        PLAYERHEALTHDOWNSOUND,
+        PREYATTACKSOUND,
+        PREYDEATHSOUND,
+        MUTEMUSIC,
+        UNMUTEMUSIC,
+        HITSOUND,
+        UPGRADESOUND,
+        THUNDERSOUND,
+        RAINSOUND,
+        NIGHTBGSOUND,
+        NONE
+    }
+
+
+
+   private GameState previousGameState;
+   private GameState currentGameState;
+   private SoundState currentSoundState;
+   private int RateUsCount;
+    private bool gameLaunch = true;
+
+
+
+
+
+    public delegate void StateHandler(GameState state);
+    public event StateHandler OnStateChange;
+
+    void Start()
+    {
+        SingeltonBase<GAManager>.Instance.LogDesignEvent("GameLaunch::Splash");
+    }
+
+    void Update()
+    {
+        
+    }
+
+    public GameState GetCurrentGameState()
+    {
+        return currentGameState;
+    }
+
+    public GameState GetPreviousGameState()
+    {
+        return previousGameState;
+    }
+
+    public SoundState GetSoundState()
+    {
+        return currentSoundState;
+    }
+
+    private void SetGameState(GameState state)
+    {
+        previousGameState = currentGameState;
+        currentGameState = state;
+    }
+    
+    private void SetSoundState(SoundState state)
+    {
+        currentSoundState = state;
+    }
+
+    public void ChangeState(GameState state)
+    {
+        Debug.Log("curre state game maneg " + SingeltonBase<GameManager>.Instance.GetCurrentGameState());
+        SetGameState(state);
+
+       
+        if (RateUsCount == 2 && state == GameState.LEVELCOMPLETE && !UserPrefs.isRatesUS)
+        {
+            SetGameState(GameState.RATEUS);
+            state = GameState.RATEUS;
+            RateUsCount++;
+        }
+        
+        SingeltonBase<SubMenuManager>.Instance.SwitchMenu(state);
+
+        switch (currentGameState)
+        {
+            case GameState.INTRO:
+                break;
+            case GameState.MAINMENU:
+                if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameState.EVOLVEMENU || SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameState.LEVELEXIT || gameLaunch || SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameState.GAMEPLAY)
+                {
+                    SingeltonBase<AdsManager>.Instance.DisplayAd();
+                    gameLaunch = false;
+                }
+                break;
+
+            case GameState.TIMEOVER:
+                break;
+            case GameState.PAUSED:
+                break;
+            case GameState.LEVELCOMPLETE:
+                RateUsCount++;
+                break;
+            case GameState.GAMEPLAY:
+                SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayArea:Start");
+                break;
+            case GameState.CRASHED:
+                break;
+            case GameState.DOOROPENED:
+                UserPrefs.openDoor = true;
+                break;
+            case GameState.DOORCLOSED:
+                UserPrefs.closeDoor = true;
+                break;
+            default:
+                break;
+        }
+
+    }
+
+    public void ChangeState(SoundState soundState)
+    {
+        SetSoundState(soundState);
+        SingeltonBase<SoundManager>.Instance.PlaySound();
+    }
+
+    public void ChangeState(SoundState soundState,GameState gameState)
+    {
+        ChangeState(soundState);
+        ChangeState(gameState);
+    }
+
+    public void PurchasePackage(string package)
+    {
+        SingeltonBase<StoreManager>.Instance.PurchasePackage(package);
+        SingeltonBase<GAManager>.Instance.LogDesignEvent("Store:IAP:Try:" + GetPackagePrice(package));
+
+    }
+
+    public void Restore()
+    {
+        SingeltonBase<StoreManager>.Instance.RestoreCompletedTransactions();
+    }
+
+    public void ShowLeaderBoard()
+    {
+        SingeltonBase<GCManager>.Instance.ShowLeaderBoard();
+    }
+
+    public void GoogleSignIn()
+    {
+        SingeltonBase<GCManager>.Instance.GoogleSignIn();
+    }
+
+    public void ShowAchievements()
+    {
+        SingeltonBase<GCManager>.Instance.ShowAchievements();
+    }
+
+    public void SubmitScore(long vehiclesParked,long coinsCollected)
+    {
+        SingeltonBase<GCManager>.Instance.ValidateScore(vehiclesParked,coinsCollected);
+    }
+
+    public void SubmitAchievement()
+    {
+        SingeltonBase<GCManager>.Instance.ValidateAchievement();
+    }
+
+    public void AddCoins(int coins)
+    {
+        if (Constants.ChallengeState)
+        {
+            UserPrefs.totalCoins += Constants.ChallengeReward;
+        }
+    
+
+
+        UserPrefs.totalCoins += coins;
+        UserPrefs.coinsCollected += coins;
+
+  
+
+
+        UserPrefs.Save();
+    }
+  
+    public void SubtractCoins(int coins)
+    {
+
+        Debug.LogError("Coins usb" + coins);
+        UserPrefs.totalCoins -= coins;
+        UserPrefs.Save();
+    }
+
+    public void PurchaseProductResult(string package,bool result)
+    {
+        Debug.Log("purchase prodcut result " + result);
+
+
+
+        LogGAEvent(package, result);
+       if(result)
+       {
+           SingeltonBase<GAManager>.Instance.LogDesignEvent("Shop::IAP::Success");
+           UserPrefs.isIgnoreAds = true;
+           Prime31.GoogleIAB.consumeProduct(package);
+           SingeltonBase<SoundManager>.Instance.PlaySound();
+           if (package == "com.brilaro.wilddog.coins2500")
+           {
+               Constants.currentPackageCoins = 1;
+               AddCoins(2500);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+           else if (package == "com.brilaro.wilddog.coins8000")
+           {
+               Constants.currentPackageCoins = 2;
+               AddCoins(8000);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+           else if (package == "com.brilaro.wilddog.coins11000")
+           {
+               Constants.currentPackageCoins = 3;
+               AddCoins(11000);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+           else if (package == "com.brilaro.wilddog.coins23500")
+           {
+               Constants.currentPackageCoins = 4;
+               AddCoins(23500);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+           else if (package == "com.brilaro.wilddog.coins40000" )
+           {
+               Constants.currentPackageCoins = 5;
+               AddCoins(40000);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+           else if (package == "")
+           {
+               SingeltonBase<AdsManager>.Instance.removeAds();
+           }
+           else if (package == "com.brilaro.wilddog.vgpcoins40000")
+           {
+               Constants.currentPackageCoins = 5;
+               AddCoins(40000);
+               UserPrefs.isCoinsPurchsed = true;
+           }
+
+           Debug.LogError("curr package = " + Constants.currentPackageCoins);
+           UserPrefs.Save();
+
+
+           SingeltonBase<MenuManager>.Instance.PurchaseProductResult(package, result);
+
+       }
+       
+    } 
+
+    private void LogGAEvent(string package, bool result)
+    {
+       if(result)
+       {
+           SingeltonBase<GAManager>.Instance.LogBusinessEvent("Store:IAP:Success:", "USD", GetPackagePrice(package));
+       }
+       else
+       {
+           SingeltonBase<GAManager>.Instance.LogDesignEvent("Store:IAP:Fail:" + GetPackagePrice(package));
+       }
+
+
+
+    }
+
+    private int GetPackagePrice(string package)
+    {
+        int price = 0;
+        if (package == "com.brilaro.wilddog.coins2500")
+        {
+            price = 99;
+        }
+        else if (package == "com.brilaro.wilddog.coins8000")
+        {
+            price = 199;
+        }
+        else if (package == "com.brilaro.wilddog.coins11000")
+        {
+            price = 299;
+        }
+        else if (package == "com.brilaro.wilddog.coins23500")
+        {
+            price = 399;
+        }
+        else if (package == "")
+        {
+            price = 99;
+
+        }
+        return price;
+    }
+
+
+    public void AddTime(float time)
+    {
+        GameObject.FindGameObjectWithTag("Thumb").SendMessage("AddTime", time, SendMessageOptions.RequireReceiver);
+    }
+
+    public void ShowTime(int price)
+    {
+
+        Debug.Log("asdjfhasdjkfaksfhjkasdhf");
+        GameObject.FindGameObjectWithTag("TimerText").SendMessage("ScaledTimerText", price,SendMessageOptions.RequireReceiver);
+    }
+
+
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class HighlightCircleController : MonoBehaviour 
+{
+	private GameObject player;
+	private MeshRenderer meshRenderer;
+	private float detectionRange;
+	
+	
+	private void Start()
+	{
+		player = GameObject.FindWithTag("Player");
+		meshRenderer = GetComponent<MeshRenderer>();
+		meshRenderer.enabled = false;
+		detectionRange = 10.0f;
+	}
+	
+	
+	private void Update()
+	{
+		if(Vector3.Distance(transform.position, player.transform.position) < detectionRange)
+		{
+			if(player == null)
+			{
+				player = GameObject.FindWithTag("Player");
+			}
+			if(!meshRenderer.enabled)
+			{
+				meshRenderer.enabled = true;
+			}
+		}
+		else
+		{
+			if(meshRenderer.enabled)
+			{
+				meshRenderer.enabled = false;
+			}
+		}
+	}
+}
