@@ -21,7 +21,7 @@ public class LevelThankyouListener : MonoBehaviour
 					break;
 				
 				case 3:
-					CoinsReward.text = "1100 Coins";
+					CoinsReward.text = "11000 Coins";
 					break;
 				
 				case 4:

@@ -475,7 +475,7 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 
 	// animals attack to player
 	public void deliverAttackType1(){
-		if (playerController.getDeathStatus () && Vector3.Distance(player.transform.position,transform.position) < 3.0f) {
+		if (!playerController.getDeathStatus () && Vector3.Distance(player.transform.position,transform.position) < 3.0f) {
 			GameObject.Find ("Attack1").GetComponent<EventHandler> ().healthDecrease(animalBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel"));	// low health if the player is attacked
 			player.GetComponent<PlayerController> ().hitTime = Time.time;
 			if (attackCount > 0) {

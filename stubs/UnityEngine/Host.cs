@@ -44,7 +44,7 @@ namespace UnityEngine
 
 		public static void Reset(int seed)
 		{
-			foreach (GameObject go in scene) Mark(go);
+			foreach (GameObject go in scene.ToArray()) Mark(go);
 			scene.Clear();
 			scenes.Clear();
 			prefabs.Clear();
