@@ -1,17 +1,207 @@
 using System.Linq;
+using PreviewLabs;
 using UnityEngine;
 using Xunit;
 
 /// <summary>One test a job of shared/JOBS.md, through the example's scene.</summary>
 public class JobTests
 {
+	static QuestUIListener Quest { get { return Game.Get<QuestUIListener>("QuestPanel"); } }
+	static EventHandler Hud { get { return Game.Get<EventHandler>("Attack1"); } }
+
+	// Walks the player into the first quest's fox and strikes until it dies.
+	static GameObject KillFox()
+	{
+		GameObject fox = Game.FaceToFace(GameObject.Find("Fox"), 2.2f);
+		for (int i = 0; i < 5 && !fox.GetComponent<Type2NPCAnimalController>().isDead; i++)
+		{
+			Game.Click("Attack1");
+			Host.Play(1.2f);
+		}
+		Assert.True(fox.GetComponent<Type2NPCAnimalController>().isDead);
+		return fox;
+	}
+
 	[Fact]
-	public void Start_ShowsQuestOneAndReadsSavedProgressBack()
+	public void Job01_Start_ShowsTheHudAndReadsSavedProgressBack()
 	{
 		Game.Start();
-		Assert.Equal("Quest: 1 / 20", Game.Get<QuestUIListener>("QuestPanel").lbl_questNumber.text);
+		Assert.Equal("Quest: 1 / 20", Quest.lbl_questNumber.text);
+		Assert.Equal("Reward:  10 XP \nCoins:  25 coins", Quest.lbl_reward.text);
 		Assert.Equal("4", Game.Get<UILabel>("LevelNumber").text);
+		Assert.Equal("0 %", Game.Get<UILabel>("ExperiencePercentage").text);
 		Assert.True(Game.Logged("SoundManager plays menuBGSound"));
+		Assert.True(Vector3.Distance(Scene.Spawn, Game.Player.transform.position) < 0.01f);
+
+		UserPrefs.totalCoins = 300;
+		UserPrefs.Family1Counter = 1;
+		UserPrefs.Save();
+		PlayerPrefs.SetInt("currentQuest", 3);
+		PlayerPrefs.SetInt("currentExpLevel", 2);
+		PlayerPrefs.SetFloat("currentExpPoints", 36);
+		PlayerPrefs.SetFloat("expNeeded", 72);
+		PlayerPrefs.Flush();
+		Game.Restart();
+		Assert.Equal("Quest: 4 / 20", Quest.lbl_questNumber.text);
+		Assert.Equal("50 %", Game.Get<UILabel>("ExperiencePercentage").text);
+		Assert.Equal(300, UserPrefs.totalCoins);
+		Assert.True(Vector3.Distance(Game.Find("SupportPlayer1").transform.position, Game.Player.transform.position) < 3f);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void Job02_Move_WalksRunsTurnsAndIdles()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		Transform player = Game.Player.transform;
+		Vector3 start = player.position;
+		Game.Stick(0, 1);
+		Host.Play(1);
+		Vector3 walked = player.position - start;
+		Assert.InRange(walked.magnitude, 2.5f, 3f);
+		Assert.True(Vector3.Dot(walked.normalized, player.forward) > 0.99f);
+
+		Game.Click("RunToggle");
+		start = player.position;
+		Host.Play(1);
+		Assert.InRange((player.position - start).magnitude, 5f, 6f);
+		Assert.True(Game.Bar("EnergyBar") < 0.95f);
+
+		float heading = player.eulerAngles.y;
+		Game.Stick(1, 0);
+		Host.Play(1);
+		Assert.InRange(player.eulerAngles.y - heading, 25f, 35f);
+
+		Game.Stick(0, 0);
+		Host.Step();
+		Assert.True(Game.Get<Animator>("Player").GetBool("IsIdle"));
+	}
+
+	[Fact]
+	public void Job03_Hunt_KillsTheFoxForCoinsXpAndTheQuest()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject fox = Game.FaceToFace(GameObject.Find("Fox"), 2.2f);
+		Game.Click("Attack1");
+		Host.Play(1.2f);
+		Assert.InRange(fox.GetComponentInChildren<UISlider>().sliderValue, 0.6f, 0.66f);
+		KillFox();
+		Assert.Equal(60, UserPrefs.totalCoins);
+		Assert.Equal("+14XP", Game.Get<UILabel>("XPWon").text);
+		Assert.Equal("Quest: 2 / 20", Quest.lbl_questNumber.text);
+	}
+
+	[Fact]
+	public void Job03_Hunt_Type1FightsThreeRoundsFleeingBetween()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject zebra = GameObject.Find("Zebra");
+		Type1NPCAnimalController controller = zebra.GetComponent<Type1NPCAnimalController>();
+		// A player that outlasts the zebra's bites.
+		Hud.playerUpdatedHealth = Hud.totalHealth = 100000;
+		Transform bar = zebra.GetComponentInChildren<UISlider>().transform;
+		int rounds = 0;
+		for (int blows = 0; blows < 80 && !controller.isDead; blows++)
+		{
+			Game.FaceToFace(zebra, 2.5f);
+			Game.Click("Attack1");
+			Host.Play(1.1f);
+			if (!controller.isDead && rounds < 2 && bar.FindChild(rounds == 0 ? "Health2" : "Health1").gameObject.activeInHierarchy)
+			{
+				// The round is lost: the zebra flees and comes back whole.
+				rounds++;
+				Vector3 before = zebra.transform.position;
+				Host.Play(1);
+				Assert.True(Vector3.Distance(before, Game.Player.transform.position) < Vector3.Distance(zebra.transform.position, Game.Player.transform.position));
+				Host.Play(20);
+				Assert.Equal(1f, zebra.GetComponentInChildren<UISlider>().sliderValue, 2);
+			}
+		}
+		Assert.Equal(2, rounds);
+		Assert.True(controller.isDead);
+		Assert.Equal("+17XP", Game.Get<UILabel>("XPWon").text);
+	}
+
+	[Fact]
+	public void Job04_Eat_FeedsThePlayerThenTheBodyDissolvesAndComesBack()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject fox = KillFox();
+		Host.Step();
+		Assert.Equal(1f, Game.Get<UIPanel>("EatButtonPanel").alpha);
+		Game.Get<UISlider>("HungerBar").sliderValue = 0.5f;
+		int coins = UserPrefs.totalCoins;
+		Assert.True(EventCamera.Press("EatButton"));
+		Host.Play(1);
+		Assert.True(Game.Bar("HungerBar") > 0.9f);
+		Assert.InRange(Game.Bar("EatProgressBar"), 0.4f, 0.6f);
+		Host.Play(1.5f);
+		EventCamera.Release("EatButton");
+		Host.Step();
+		Assert.True(fox == null);
+		Assert.Equal(coins + 10, UserPrefs.totalCoins);
+		Assert.Equal("+3XP", Game.Get<UILabel>("XPWon").text);
+		Assert.Null(GameObject.Find("Fox(Clone)"));
+		Host.Play(Game.Get<SpawnManager>("Manager").respawnDelay);
+		Assert.NotNull(GameObject.Find("Fox(Clone)"));
+	}
+
+	[Fact]
+	public void Job05_Predators_BiteAndFlinchThePlayerWhilePreyFlees()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		Game.FaceToFace(GameObject.Find("Fox"), 2.2f);
+		bool flinched = false;
+		for (int i = 0; i < 400 && !flinched; i++)
+		{
+			Host.Step();
+			flinched = Game.Get<Animator>("Player").GetBool("IsHit2");
+		}
+		Assert.True(flinched);
+		// Four bites of 4 from 110 health.
+		Assert.InRange(Hud.playerUpdatedHealth, 93.9f, 94.1f);
+
+	}
+
+	[Fact]
+	public void Job05_Predators_PreyFleesAndSteersRoundATree()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject hare = GameObject.Find("Hare");
+		Vector3 away = new Vector3(1, 0, 0);
+		hare.transform.position = Game.Player.transform.position + away * 4;
+		hare.transform.rotation = Quaternion.LookRotation(away);
+		GameObject.Find("Tree").transform.position = hare.transform.position + away * 6;
+		Host.Play(1);
+		Assert.True(Vector3.Distance(hare.transform.position, Game.Player.transform.position) > 5.5f);
+		Assert.True(Vector3.Dot(hare.transform.forward, away) < 0.99f);
+	}
+
+	[Fact]
+	public void Job06_HungerAndDeath_StarvingKillsThePlayerAndTheLevelReloads()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		Hud.playerUpdatedHealth = 50;
+		Game.Get<UISlider>("HealthBar").sliderValue = 50 / Hud.totalHealth;
+		Host.Play(6);
+		Assert.True(Hud.playerUpdatedHealth > 50);
+
+		Game.Get<UISlider>("HungerBar").sliderValue = 0;
+		Hud.playerUpdatedHealth = 1;
+		Host.Play(2);
+		Assert.True(Game.Get<PlayerController>("Player").getDeathStatus());
+		Assert.True(Game.Logged("sounds playerDeathSound"));
+		Assert.Contains("design Dog::Death", GA.Events);
+		GameObject deadPlayer = Game.Player;
+		Host.Play(4.5f);
+		Assert.True(deadPlayer == null);
+		Assert.False(Game.Get<PlayerController>("Player").getDeathStatus());
 	}
 }
