@@ -133,7 +133,8 @@ public static class Scene
 		GameObject eatPanel = Make("EatButtonPanel", "EatButtonPanel", null, typeof(UIPanel));
 		GameObject digPanel = Make("DigButtonPanel", "DigButtonPanel", null, typeof(UIPanel));
 		Button("Attack1", null, typeof(EventHandler)).tag = "Attack";
-		Button("DigBtn", digPanel.transform, typeof(BurrowsHandler));
+		// Hidden until the player stands at a burrow.
+		Button("DigBtn", digPanel.transform, typeof(BurrowsHandler)).GetComponent<Collider>().enabled = false;
 		// The Eat and Reset buttons' handlers only take their OnPress and OnClick, which reach a
 		// disabled script, and use nothing that Start sets; Attack1's handler alone runs the HUD.
 		Button("EatButton", eatPanel.transform, typeof(EventHandler)).GetComponent<EventHandler>().enabled = false;

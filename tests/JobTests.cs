@@ -205,3 +205,189 @@ public class JobTests
 		Assert.False(Game.Get<PlayerController>("Player").getDeathStatus());
 	}
 }
+
+public class JobTests2
+{
+	static QuestUIListener Quest { get { return Game.Get<QuestUIListener>("QuestPanel"); } }
+
+	static void StartAtQuest(int quest)
+	{
+		Game.Start();
+		PlayerPrefs.SetBool("gameStarted", true);
+		PlayerPrefs.SetFloat("expNeeded", 10);
+		PlayerPrefs.SetInt("currentQuest", quest);
+		PlayerPrefs.Flush();
+		Game.Restart();
+		Game.CloseTutorial();
+	}
+
+	static void StandBy(GameObject thing, float distance)
+	{
+		Game.Player.transform.position = thing.transform.position + new Vector3(distance, 0, 0);
+		Host.Step();
+	}
+
+	static bool Shown(string button) { return Game.Get<Collider>(button).enabled; }
+
+	[Fact]
+	public void Job07_Dig_BringsARatOutOfTheBurrowWhichOpensAgainAfterTenSeconds()
+	{
+		StartAtQuest(6);
+		Assert.Equal("burrow", Quest.image_1.spriteName);
+		// Burrows open ten seconds into the level.
+		Host.Play(10);
+		GameObject burrow = GameObject.FindGameObjectsWithTag("Burrow")[0];
+		Assert.False(Shown("DigBtn"));
+		StandBy(burrow, 1.5f);
+		Assert.True(Shown("DigBtn"));
+		Assert.True(Constants.isDiggingDone);
+		Assert.True(EventCamera.Press("DigBtn"));
+		Host.Play(1.5f);
+		EventCamera.Release("DigBtn");
+		GameObject rat = GameObject.Find("Rat(Clone)");
+		Assert.True(Vector3.Distance(rat.transform.position, burrow.transform.position) < 1f);
+
+		// Dug out: the burrow stays shut for ten seconds.
+		Host.Play(1);
+		Game.Get<UISlider>("DigProgressBar").sliderValue = 0.001f;
+		EventCamera.Press("DigBtn");
+		Host.Play(0.5f);
+		EventCamera.Release("DigBtn");
+		Assert.False(Shown("DigBtn"));
+		StandBy(burrow, 8);
+		StandBy(burrow, 1.5f);
+		Assert.False(Shown("DigBtn"));
+		StandBy(burrow, 8);
+		Host.Play(10);
+		StandBy(burrow, 1.5f);
+		Assert.True(Shown("DigBtn"));
+	}
+
+	[Fact]
+	public void Job08_Honey_CombsFeedThePlayerAndPay()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject comb = GameObject.Find("HoneyComb");
+		StandBy(comb, 1);
+		Assert.True(Shown("EatButton"));
+		Game.Get<UISlider>("HungerBar").sliderValue = 0.3f;
+		EventCamera.Press("EatButton");
+		Host.Play(1);
+		EventCamera.Release("EatButton");
+		float bitten = comb.transform.localScale.x;
+		Assert.True(bitten < 0.7f);
+		Host.Play(2);
+		Assert.True(comb.transform.localScale.x > bitten);
+		EventCamera.Press("EatButton");
+		Host.Play(1.5f);
+		EventCamera.Release("EatButton");
+		Host.Step();
+		Assert.True(comb == null);
+		Assert.True(Game.Bar("HungerBar") > 0.9f);
+		Assert.Equal(10, UserPrefs.totalCoins);
+		Assert.Equal("+2XP", Game.Get<UILabel>("XPWon").text);
+
+		GameObject hive = GameObject.Find("BeeHive");
+		StandBy(hive, 1);
+		EventCamera.Press("EatButton");
+		Host.Play(2.5f);
+		EventCamera.Release("EatButton");
+		Host.Step();
+		Assert.Equal(35, UserPrefs.totalCoins);
+		Assert.Equal("+9XP", Game.Get<UILabel>("XPWon").text);
+		Assert.NotNull(GameObject.Find("BeeHive"));
+	}
+
+	[Fact]
+	public void Job09_Carrion_EatingTheGuardedCarrionCountsForQuest10()
+	{
+		StartAtQuest(9);
+		GameObject carrion = GameObject.Find("Carrion");
+		Assert.NotNull(carrion);
+		StandBy(carrion, 1);
+		Assert.True(Shown("EatButton"));
+		EventCamera.Press("EatButton");
+		Host.Play(2.5f);
+		EventCamera.Release("EatButton");
+		Host.Step();
+		Assert.True(carrion == null);
+		Assert.Equal("Quest: 11 / 20", Quest.lbl_questNumber.text);
+	}
+
+	[Fact]
+	public void Job10_Quests_BothTargetsFinishTheQuestWhichPaysAndShowsTheNext()
+	{
+		StartAtQuest(4);
+		QuestManager quests = Game.Get<QuestManager>("MainCamera");
+		Assert.Equal("goat", Quest.image_1.spriteName);
+		Assert.Equal("mouse", Quest.image_2.spriteName);
+		quests.updateQuest("Goat(Clone)");
+		Assert.Equal("1 / 1", Quest.lbl_1.text);
+		Assert.Equal("Quest: 5 / 20", Quest.lbl_questNumber.text);
+		quests.updateQuest("Rat");
+		Assert.Equal("Quest: 6 / 20", Quest.lbl_questNumber.text);
+		Assert.Equal("deer", Quest.image_1.spriteName);
+		Assert.Equal(10, UserPrefs.totalCoins);
+		Assert.Equal(50f + 0f, ExperienceManager.totalExpEarned);
+		Assert.True(Game.Logged("sounds questCompletionSound"));
+		Host.Step();
+		Assert.Equal(0.5f, Game.Get<UIPanel>("QuestPanel").alpha);
+	}
+
+	[Fact]
+	public void Job11_Experience_LevelsUnlockTheSnakeAndAreReadBack()
+	{
+		Game.Start();
+		ExperienceManager xp = Game.Get<ExperienceManager>("Manager");
+		EventHandler hud = Game.Get<EventHandler>("Attack1");
+		xp.saveExp(10);
+		Assert.Equal(1, ExperienceManager.currentExpLevel);
+		Assert.Equal(130f, hud.totalHealth);
+		Assert.NotNull(GameObject.Find("LevelComplete(Clone)"));
+		Assert.NotNull(GameObject.Find("LevelUpEffect(Clone)"));
+		Assert.True(Game.Logged("sounds levelUpSound"));
+		Assert.Null(GameObject.Find("Anaconda"));
+		xp.saveExp(40);
+		Assert.Equal(2, ExperienceManager.currentExpLevel);
+		Assert.NotNull(GameObject.Find("Anaconda"));
+		Assert.Equal("3", Game.Get<UILabel>("LevelNumber").text);
+		Assert.Equal("7 %", Game.Get<UILabel>("ExperiencePercentage").text);
+
+		Game.Restart();
+		Assert.Equal(2, ExperienceManager.currentExpLevel);
+		Assert.Equal("7 %", Game.Get<UILabel>("ExperiencePercentage").text);
+		Assert.NotNull(GameObject.Find("Anaconda"));
+	}
+
+	[Fact]
+	public void Job12_Family_BoughtDogsFollowAndJoinTheAttack()
+	{
+		Game.Start();
+		UserPrefs.totalCoins = 1300;
+		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.FAMILYMENU);
+		Host.Step();
+		Assert.Equal("1200", Game.Get<UILabel>("Family1Price").text);
+		Game.Click("btnFamily1Purchase");
+		Assert.True(UserPrefs.supportAnimal1);
+		Assert.Equal("100", Game.Get<UILabel>("Family1Price").text);
+		Game.Click("btnFamily1Purchase");
+		Assert.Equal(2, UserPrefs.Family1Counter);
+		Assert.Equal(0, UserPrefs.totalCoins);
+		Assert.Equal("bar-fill", GameObject.Find("Family1bar_2").GetComponentInChildren<UISprite>().spriteName);
+
+		Game.Restart();
+		Game.CloseTutorial();
+		GameObject dog = Game.Find("SupportPlayer1");
+		Game.Stick(0, 1);
+		Host.Play(2);
+		Game.Stick(0, 0);
+		Host.Play(1);
+		Assert.True(Vector3.Distance(dog.transform.position, Game.Player.transform.position) < 3f);
+
+		GameObject fox = Game.FaceToFace(GameObject.Find("Fox"), 2.2f);
+		Game.Click("Attack1");
+		Host.Play(3);
+		Assert.True(fox.GetComponentInChildren<UISlider>().sliderValue < 0.6f);
+	}
+}

@@ -192,7 +192,10 @@ namespace UnityEngine
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> pair in now)
-				Touching(pair, contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			{
+				if (!contacts.Contains(pair)) Touching(pair, "OnTriggerEnter");
+				Touching(pair, "OnTriggerStay");
+			}
 			foreach (KeyValuePair<Collider, Collider> pair in contacts)
 				if (!now.Contains(pair) && all.Contains(pair.Key) && all.Contains(pair.Value)) Touching(pair, "OnTriggerExit");
 			contacts = now;
