@@ -127,7 +127,7 @@ public static class Program
 		for (int i = 0; i < 3; i++)
 			if (Visible(labels[i].transform)) Console.WriteLine("|   " + images[i].spriteName + " " + labels[i].text);
 		if (Visible(quest.lbl_specialQuest.transform)) Console.WriteLine("|   " + quest.lbl_specialQuest.text);
-		foreach (GameObject go in new[] { GameObject.Find("NextQuest"), GameObject.Find("Callout"), GameObject.FindWithTag("SwipeUI") })
+		foreach (GameObject go in new[] { GameObject.Find("NextQuest"), GameObject.Find("Callout"), GameObject.FindWithTag("SwipeUI"), GameObject.Find("MainMenu") })
 			if (go != null) Console.WriteLine("| " + go.name + " shown");
 		foreach (string menu in new[] { "Tutorial", "EvolveMenu", "FamilyMenu", "LevelThankyou", "RewardMenu" })
 		{
