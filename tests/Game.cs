@@ -62,9 +62,38 @@ public static class Game
 	public static GameObject Player { get { return Find("Player"); } }
 
 	public static void Click(string name) { Assert.True(EventCamera.Click(name), name + " is not on the screen"); Host.Step(); }
+	/// <summary>A finger held on a widget for so long, then lifted.</summary>
+	public static void Hold(string name, float seconds)
+	{
+		Assert.True(EventCamera.Press(name), name + " is not on the screen");
+		Host.Play(seconds);
+		EventCamera.Release(name);
+		Host.Step();
+	}
+
 	public static void Stick(float x, float y) { Get<EasyMobileJoystick>("Joystick").position = new Vector2(x, y); }
 
 	public static void CloseTutorial() { Click("CloseBtn"); }
+
+	public static string Text(string name) { return Get<UILabel>(name).text; }
+	public static GameManager Manager { get { return SingeltonBase<GameManager>.Instance; } }
+	public static QuestUIListener Quest { get { return Get<QuestUIListener>("QuestPanel"); } }
+
+	/// <summary>A state that the menu screens outside this code would set, and one frame.</summary>
+	public static void Open(GameManager.GameState state)
+	{
+		Manager.ChangeState(state);
+		Host.Step();
+	}
+
+	/// <summary>A saved game at this quest, started again.</summary>
+	public static void StartAtQuest(int quest)
+	{
+		Start();
+		PreviewLabs.PlayerPrefs.SetInt("currentQuest", quest);
+		PreviewLabs.PlayerPrefs.Flush();
+		Restart();
+	}
 
 	/// <summary>Puts an animal of the scene right in front of the player, facing it.</summary>
 	public static GameObject FaceToFace(GameObject animal, float distance)

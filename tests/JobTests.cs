@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>One test a job of shared/JOBS.md, through the example's scene.</summary>
-public class JobTests
+public partial class JobTests
 {
-	static QuestUIListener Quest { get { return Game.Get<QuestUIListener>("QuestPanel"); } }
+	static QuestUIListener Quest { get { return Game.Quest; } }
 	static EventHandler Hud { get { return Game.Get<EventHandler>("Attack1"); } }
 
 	// Walks the player into the first quest's fox and strikes until it dies.
@@ -206,18 +206,11 @@ public class JobTests
 	}
 }
 
-public class JobTests2
+public partial class JobTests
 {
-	static QuestUIListener Quest { get { return Game.Get<QuestUIListener>("QuestPanel"); } }
-
 	static void StartAtQuest(int quest)
 	{
-		Game.Start();
-		PlayerPrefs.SetBool("gameStarted", true);
-		PlayerPrefs.SetFloat("expNeeded", 10);
-		PlayerPrefs.SetInt("currentQuest", quest);
-		PlayerPrefs.Flush();
-		Game.Restart();
+		Game.StartAtQuest(quest);
 		Game.CloseTutorial();
 	}
 
@@ -241,18 +234,14 @@ public class JobTests2
 		StandBy(burrow, 1.5f);
 		Assert.True(Shown("DigBtn"));
 		Assert.True(Constants.isDiggingDone);
-		Assert.True(EventCamera.Press("DigBtn"));
-		Host.Play(1.5f);
-		EventCamera.Release("DigBtn");
+		Game.Hold("DigBtn", 1.5f);
 		GameObject rat = GameObject.Find("Rat(Clone)");
 		Assert.True(Vector3.Distance(rat.transform.position, burrow.transform.position) < 1f);
 
 		// Dug out: the burrow stays shut for ten seconds.
 		Host.Play(1);
 		Game.Get<UISlider>("DigProgressBar").sliderValue = 0.001f;
-		EventCamera.Press("DigBtn");
-		Host.Play(0.5f);
-		EventCamera.Release("DigBtn");
+		Game.Hold("DigBtn", 0.5f);
 		Assert.False(Shown("DigBtn"));
 		StandBy(burrow, 8);
 		StandBy(burrow, 1.5f);
@@ -272,17 +261,12 @@ public class JobTests2
 		StandBy(comb, 1);
 		Assert.True(Shown("EatButton"));
 		Game.Get<UISlider>("HungerBar").sliderValue = 0.3f;
-		EventCamera.Press("EatButton");
-		Host.Play(1);
-		EventCamera.Release("EatButton");
+		Game.Hold("EatButton", 1);
 		float bitten = comb.transform.localScale.x;
 		Assert.True(bitten < 0.7f);
 		Host.Play(2);
 		Assert.True(comb.transform.localScale.x > bitten);
-		EventCamera.Press("EatButton");
-		Host.Play(1.5f);
-		EventCamera.Release("EatButton");
-		Host.Step();
+		Game.Hold("EatButton", 1.5f);
 		Assert.True(comb == null);
 		Assert.True(Game.Bar("HungerBar") > 0.9f);
 		Assert.Equal(10, UserPrefs.totalCoins);
@@ -290,10 +274,7 @@ public class JobTests2
 
 		GameObject hive = GameObject.Find("BeeHive");
 		StandBy(hive, 1);
-		EventCamera.Press("EatButton");
-		Host.Play(2.5f);
-		EventCamera.Release("EatButton");
-		Host.Step();
+		Game.Hold("EatButton", 2.5f);
 		Assert.Equal(35, UserPrefs.totalCoins);
 		Assert.Equal("+9XP", Game.Get<UILabel>("XPWon").text);
 		Assert.NotNull(GameObject.Find("BeeHive"));
@@ -307,10 +288,7 @@ public class JobTests2
 		Assert.NotNull(carrion);
 		StandBy(carrion, 1);
 		Assert.True(Shown("EatButton"));
-		EventCamera.Press("EatButton");
-		Host.Play(2.5f);
-		EventCamera.Release("EatButton");
-		Host.Step();
+		Game.Hold("EatButton", 2.5f);
 		Assert.True(carrion == null);
 		Assert.Equal("Quest: 11 / 20", Quest.lbl_questNumber.text);
 	}

@@ -96,14 +96,7 @@ public class ExperienceRules
 public class QuestRules
 {
 	static QuestManager Quests { get { return Game.Get<QuestManager>("MainCamera"); } }
-	static string Number { get { return Game.Get<QuestUIListener>("QuestPanel").lbl_questNumber.text; } }
-
-	static void At(int quest)
-	{
-		PlayerPrefs.SetInt("currentQuest", quest);
-		PlayerPrefs.Flush();
-		Game.Restart();
-	}
+	static string Number { get { return Game.Quest.lbl_questNumber.text; } }
 
 	[Fact]
 	public void OtherPreyDoesNotCount_AndDiggingQuestsNeedADugBurrow()
@@ -111,7 +104,7 @@ public class QuestRules
 		Game.Start();
 		Quests.updateQuest("Hare");
 		Assert.Equal("Quest: 1 / 20", Number);
-		At(6);
+		Game.StartAtQuest(6);
 		Quests.updateQuest("Rat");
 		Assert.Equal("Quest: 7 / 20", Number);
 		Constants.isDiggingDone = true;
@@ -122,8 +115,7 @@ public class QuestRules
 	[Fact]
 	public void AfterTheTwentiethQuestTheyStartAgainWithMoreXpPerKill()
 	{
-		Game.Start();
-		At(19);
+		Game.StartAtQuest(19);
 		foreach (string prey in new[] { "Rhino", "Elephant", "Buffalo", "Buffalo" }) Quests.updateQuest(prey);
 		Assert.Equal("Quest: 1 / 20", Number);
 		Assert.Equal(1, UserPrefs.questIterations);
@@ -136,14 +128,6 @@ public class QuestRules
 
 public class MenuPriceRules
 {
-	static string Text(string name) { return Game.Get<UILabel>(name).text; }
-
-	static void Open(GameManager.GameState menu)
-	{
-		SingeltonBase<GameManager>.Instance.ChangeState(menu);
-		Host.Step();
-	}
-
 	[Fact]
 	public void EvolvePricesFollowTheBarsAndFullBarsCloseTheButton()
 	{
@@ -151,12 +135,12 @@ public class MenuPriceRules
 		UserPrefs.EnergyBarCounter = 3;
 		UserPrefs.HealthBarCounter = 9;
 		UserPrefs.totalCoins = 600;
-		Open(GameManager.GameState.EVOLVEMENU);
-		Assert.Equal("650", Text("EnergyPrice"));
-		Assert.Equal("500", Text("AttackPrice"));
+		Game.Open(GameManager.GameState.EVOLVEMENU);
+		Assert.Equal("650", Game.Text("EnergyPrice"));
+		Assert.Equal("500", Game.Text("AttackPrice"));
 		Game.Click("btnAttacKPurchase");
 		Assert.Equal(100, UserPrefs.totalCoins);
-		Assert.Equal("550", Text("AttackPrice"));
+		Assert.Equal("550", Game.Text("AttackPrice"));
 		Assert.False(Game.Get<Collider>("btnHealthPurchase").enabled);
 		Assert.Null(GameObject.Find("HealthPrice"));
 	}
@@ -168,15 +152,15 @@ public class MenuPriceRules
 		UserPrefs.supportAnimal2 = true;
 		UserPrefs.Family2Counter = 3;
 		UserPrefs.totalCoins = 1000;
-		Open(GameManager.GameState.FAMILYMENU);
-		Assert.Equal("1200", Text("Family1Price"));
-		Assert.Equal("175", Text("Family2Price"));
+		Game.Open(GameManager.GameState.FAMILYMENU);
+		Assert.Equal("1200", Game.Text("Family1Price"));
+		Assert.Equal("175", Game.Text("Family2Price"));
 		Game.Click("btnFamily1Purchase");
 		Assert.Equal(1000, UserPrefs.totalCoins);
 		Assert.Contains("design Store:IAP:Fail:99", GA.Events);
 		Game.Click("btnFamily2Purchase");
 		Assert.Equal(825, UserPrefs.totalCoins);
-		Assert.Equal("250", Text("Family2Price"));
+		Assert.Equal("250", Game.Text("Family2Price"));
 
 		UserPrefs.Family2Counter = 9;
 		Game.Click("btnFamily2Purchase");
@@ -235,7 +219,7 @@ public class EventHandlerRules
 
 public class GameManagerRules
 {
-	static GameManager Manager { get { return SingeltonBase<GameManager>.Instance; } }
+	static GameManager Manager { get { return Game.Manager; } }
 
 	[Fact]
 	public void TheThirdLevelCompleteAsksForARating_UnlessRatedAlready()

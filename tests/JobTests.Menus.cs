@@ -2,34 +2,27 @@ using PreviewLabs;
 using UnityEngine;
 using Xunit;
 
-public class JobTests3
+public partial class JobTests
 {
-	static GameManager Manager { get { return SingeltonBase<GameManager>.Instance; } }
-	static string Text(string name) { return Game.Get<UILabel>(name).text; }
+	static GameManager Manager { get { return Game.Manager; } }
 	static AudioSource Music { get { return SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource>(); } }
-
-	static void Open(GameManager.GameState state)
-	{
-		Manager.ChangeState(state);
-		Host.Step();
-	}
 
 	[Fact]
 	public void Job13_Evolve_UpgradesGetDearerAndShortOfCoinsGoToTheStore()
 	{
 		Game.Start();
 		UserPrefs.totalCoins = 1200;
-		Open(GameManager.GameState.EVOLVEMENU);
-		Assert.Equal("500", Text("AttackPrice"));
+		Game.Open(GameManager.GameState.EVOLVEMENU);
+		Assert.Equal("500", Game.Text("AttackPrice"));
 		Game.Click("btnAttacKPurchase");
 		Assert.Equal(700, UserPrefs.totalCoins);
-		Assert.Equal("550", Text("AttackPrice"));
-		Assert.Equal("700", Text("Coins"));
+		Assert.Equal("550", Game.Text("AttackPrice"));
+		Assert.Equal("700", Game.Text("Coins"));
 		Assert.Equal("bar-fill", GameObject.Find("Attackbar_2").GetComponentInChildren<UISprite>().spriteName);
 		Game.Click("btnAttacKPurchase");
 		Assert.Equal(150, UserPrefs.totalCoins);
 		Assert.Equal(3, UserPrefs.AttackBarCounter);
-		Assert.Equal("650", Text("AttackPrice"));
+		Assert.Equal("650", Game.Text("AttackPrice"));
 
 		Game.Click("btnAttacKPurchase");
 		Assert.Contains("design Store:IAP:Fail:99", GA.Events);
@@ -48,13 +41,13 @@ public class JobTests3
 		Assert.Equal(0, UserPrefs.totalCoins);
 		Assert.Null(GameObject.FindWithTag("LevelThankyou"));
 
-		Open(GameManager.GameState.EVOLVEMENU);
+		Game.Open(GameManager.GameState.EVOLVEMENU);
 		// A paid answer, which only a test may give.
 		Manager.PurchaseProductResult("com.brilaro.wilddog.coins2500", true);
 		Host.Step();
 		Assert.Equal(2500, UserPrefs.totalCoins);
-		Assert.Equal("2500", Text("Coins"));
-		Assert.Equal("2500 Coins", Text("CoinsReward"));
+		Assert.Equal("2500", Game.Text("Coins"));
+		Assert.Equal("2500 Coins", Game.Text("CoinsReward"));
 		Assert.True(UserPrefs.isIgnoreAds);
 		Assert.Contains("business Store:IAP:Success: 99 USD", GA.Events);
 	}
@@ -87,9 +80,9 @@ public class JobTests3
 	public void Job16_StatesAndMenus_OpenTheirMenusAndClosingReturnsToTheMainMenu()
 	{
 		Game.Start();
-		Open(GameManager.GameState.PAUSED);
+		Game.Open(GameManager.GameState.PAUSED);
 		Assert.Null(GameObject.FindWithTag("EvolveMenu"));
-		Open(GameManager.GameState.EVOLVEMENU);
+		Game.Open(GameManager.GameState.EVOLVEMENU);
 		Assert.NotNull(GameObject.FindWithTag("EvolveMenu"));
 		Host.Log.Clear();
 		Game.Click("btnBack");
@@ -98,14 +91,14 @@ public class JobTests3
 		Assert.NotNull(GameObject.Find("MainMenu"));
 		Assert.True(Game.Logged("[ads] an ad shows"));
 
-		Open(GameManager.GameState.FAMILYMENU);
+		Game.Open(GameManager.GameState.FAMILYMENU);
 		Game.Click("btnBack");
 		Assert.Null(GameObject.FindWithTag("FamilyMenu"));
 		Assert.Equal(GameManager.GameState.MAINMENU, Manager.GetCurrentGameState());
-		Open(GameManager.GameState.REWARDMENU);
+		Game.Open(GameManager.GameState.REWARDMENU);
 		Assert.NotNull(GameObject.FindWithTag("RewardMenu"));
-		Open(GameManager.GameState.DOOROPENED);
-		Open(GameManager.GameState.DOORCLOSED);
+		Game.Open(GameManager.GameState.DOOROPENED);
+		Game.Open(GameManager.GameState.DOORCLOSED);
 		Assert.True(UserPrefs.openDoor && UserPrefs.closeDoor);
 	}
 
@@ -113,7 +106,7 @@ public class JobTests3
 	public void Job17_Tutorial_AcceptRejectAndCloseLeadingToTheQuestPanel()
 	{
 		Game.Start();
-		Assert.Equal("Complete this levele in 70 seconds without any fault to earn bonus points.", Text("ChallengeText"));
+		Assert.Equal("Complete this levele in 70 seconds without any fault to earn bonus points.", Game.Text("ChallengeText"));
 		Game.Click("AcceptBtn");
 		Assert.True(Constants.ChallengeState);
 		Assert.InRange(Game.Get<LevelTimer>("Thumb").timeLeft, 69.9f, 70f);
@@ -247,11 +240,11 @@ public class JobTests3
 		Host.Play(1.1f);
 		Assert.Equal(1f, fade.GetComponent<UIPanel>().alpha);
 
-		Open(GameManager.GameState.THANKYOU);
+		Game.Open(GameManager.GameState.THANKYOU);
 		Assert.NotNull(GameObject.Find("Background"));
 		Game.Click("btnOk");
 		Assert.Null(GameObject.FindWithTag("LevelThankyou"));
-		Open(GameManager.GameState.REWARDMENU);
+		Game.Open(GameManager.GameState.REWARDMENU);
 		Game.Click("btnOk");
 		Assert.Null(GameObject.FindWithTag("RewardMenu"));
 		Assert.True(Host.QuitRequested);
