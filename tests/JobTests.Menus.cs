@@ -149,7 +149,7 @@ public partial class JobTests
 		Transform camera = Game.Find("MainCamera").transform;
 		Host.SetTouch(TouchPhase.Began, 640, 400);
 		Host.Step();
-		Assert.NotNull(GameObject.Find("Single Joystick(Clone)"));
+		Assert.Equal(new Vector3(640, 400, 0), GameObject.Find("Single Joystick(Clone)").transform.position);
 		Host.SetTouch(TouchPhase.Moved, 740, 400);
 		Host.Step();
 		Assert.InRange(camera.eulerAngles.y, 14f, 14.2f);

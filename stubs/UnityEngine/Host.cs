@@ -213,8 +213,12 @@ namespace UnityEngine
 			{
 				timers.Remove(t);
 				if (t.target.destroyed) continue;
-				if (t.routine == null) Call(t.target, t.method, null);
-				else if (t.target.gameObject.activeInHierarchy) Resume(t);
+				if (t.routine != null)
+				{
+					if (t.target.gameObject.activeInHierarchy) Resume(t);
+				}
+				else if (!Call(t.target, t.method, null))
+					Debug.LogError("Trying to Invoke method: " + t.target.GetType().Name + "." + t.method + " couldn't be called.");
 			}
 		}
 
