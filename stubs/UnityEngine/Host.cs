@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static List<string> Exceptions = new List<string>();
 		/// <summary>Whether printed lines also go to the console.</summary>
 		public static bool Echo = true;
-		public static int Frame { get; private set; }
+		static int Frame;
 		/// <summary>True once a script called Application.Quit.</summary>
 		public static bool QuitRequested { get { return quit; } }
 
