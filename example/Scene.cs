@@ -13,7 +13,7 @@ public static class Scene
 	static readonly Quaternion facing = Quaternion.Euler(0, 160, 0);
 
 	// Indexed by PreyBO.animalID.
-	public static readonly string[] Kinds = { "Lion", "Lioness", "Bear", "Zebra", "Buffalo", "Fox", "Anaconda", "Deer", "WildCat", "Wolf", "Hare", "Rat", "Rhino", "Elephant", "Stag", "Sheep", "Goat" };
+	static readonly string[] Kinds = { "Lion", "Lioness", "Bear", "Zebra", "Buffalo", "Fox", "Anaconda", "Deer", "WildCat", "Wolf", "Hare", "Rat", "Rhino", "Elephant", "Stag", "Sheep", "Goat" };
 	static readonly string[] type1 = { "Lion", "Lioness", "Bear", "Zebra", "Buffalo", "Rhino", "Elephant" };
 	static readonly string[] type3 = { "Hare", "Rat", "Sheep" };
 
@@ -38,7 +38,7 @@ public static class Scene
 			Host.RegisterPrefab(path, () => Make(path.Substring(path.LastIndexOf('/') + 1), "Untagged", null, typeof(ParticleSystem), typeof(DestroyParticles)));
 	}
 
-	public static GameObject Make(string name, string tag, Transform parent, params Type[] components)
+	static GameObject Make(string name, string tag, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		if (parent != null)
@@ -246,7 +246,7 @@ public static class Scene
 	}
 
 	/// <summary>An animal of the kind, with its controller, animator clips, body and health bar.</summary>
-	public static GameObject Animal(string kind)
+	static GameObject Animal(string kind)
 	{
 		bool isType1 = type1.Contains(kind), isType3 = type3.Contains(kind);
 		Type controller = isType1 ? typeof(Type1NPCAnimalController) : isType3 ? typeof(Type3NPCAnimalController) : typeof(Type2NPCAnimalController);
