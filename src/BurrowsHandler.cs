@@ -75,8 +75,11 @@ public class BurrowsHandler : MonoBehaviour
 	
 	private void OnTriggerExit(Collider collisionInfo)
 	{
-		digButtonCollider.enabled = false;
-		digPanel.alpha = 0;	
+		if( collisionInfo.gameObject.CompareTag("Player"))
+		{
+			digButtonCollider.enabled = false;
+			digPanel.alpha = 0;	
+		}
 	}
 	
 	private void OnPress(bool down)

@@ -63,7 +63,7 @@ public class CameraRotationController : MonoBehaviour
 				xAngle = xAngTemp + (secondpoint.x - firstpoint.x) * 180.0f / Screen.width;
 				yAngle = yAngTemp - (secondpoint.y - firstpoint.y) * 90.0f / Screen.height;
 				
-				if (rotate && joyStick.position.y < 0.1f && joyStick.position.y > -0.1f 
+				if (rotate && (joyStick == null || joyStick.position.y < 0.1f && joyStick.position.y > -0.1f) 
 				    && secondpoint.x < Screen.width / 2 + Screen.width / 2 / 2 && 
 				    secondpoint.x > Screen.width / 2 / 2 &&
 				    secondpoint.y > Screen.height / 4)

@@ -69,7 +69,7 @@ public class EvolveMenuListener : MonoBehaviour
                     SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.wilddog.coins40000");
                 }
             }
-            else if (UserPrefs.AttackBarCounter >= 9)
+            else if (UserPrefs.AttackBarCounter >= 10)
             {
                 base.transform.FindChild("Background").gameObject.SetActive(false);
                 base.collider.enabled = false;
@@ -94,7 +94,7 @@ public class EvolveMenuListener : MonoBehaviour
                 this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y - 0.002f, base.transform.position.z - 0.05f);
                 UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
-                UserPrefs.totalCoins -= Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1);
+                UserPrefs.totalCoins -= Constants.EnergyAddPrice;
                 UserPrefs.EnergyBarCounter++;
                 UserPrefs.Save();
                 string barName = string.Concat("Energybar_", UserPrefs.EnergyBarCounter.ToString());
@@ -126,7 +126,7 @@ public class EvolveMenuListener : MonoBehaviour
                     SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.wilddog.coins40000");
                 }
             }
-            else if (UserPrefs.EnergyBarCounter >= 9)
+            else if (UserPrefs.EnergyBarCounter >= 10)
             {
                 base.transform.FindChild("Background").gameObject.SetActive(false);
                 base.collider.enabled = false;
@@ -151,13 +151,13 @@ public class EvolveMenuListener : MonoBehaviour
                 Constants.HealthAddPrice = currentPrice + 50 * (UserPrefs.HealthBarCounter - 1);
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("Evolve::Upgrade::Health");
                 this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
-                UserPrefs.totalCoins -= Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1);
+                UserPrefs.totalCoins -= Constants.HealthAddPrice;
                 UserPrefs.HealthBarCounter++;
                 UserPrefs.Save();
                 string barName = string.Concat("Healthbar_", UserPrefs.HealthBarCounter.ToString());
                 UnityEngine.GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                this.EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
+                this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
                 this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
             }
             else if (UserPrefs.totalCoins < Constants.HealthAddPrice)
@@ -183,7 +183,7 @@ public class EvolveMenuListener : MonoBehaviour
                     SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.wilddog.coins40000");
                 }
             }
-            else if (UserPrefs.HealthBarCounter >= 9)
+            else if (UserPrefs.HealthBarCounter >= 10)
             {
                 base.transform.FindChild("Background").gameObject.SetActive(false);
                 base.collider.enabled = false;
@@ -217,24 +217,24 @@ public class EvolveMenuListener : MonoBehaviour
         Constants.HealthAddPrice = 500;
         Constants.AttackAddPrice = 500;
         Constants.EnergyAddPrice = 500;
-        for (int i = 1; i <= UserPrefs.HealthBarCounter; i++)
+        for (int i = 1; i < UserPrefs.HealthBarCounter; i++)
         {
             Constants.HealthAddPrice = Constants.HealthAddPrice + 50 * (i - 1);
         }
-        for (int j = 1; j <= UserPrefs.AttackBarCounter; j++)
+        for (int j = 1; j < UserPrefs.AttackBarCounter; j++)
         {
             Constants.AttackAddPrice = Constants.AttackAddPrice + 50 * (j - 1);
         }
-        for (int k = 1; k <= UserPrefs.EnergyBarCounter; k++)
+        for (int k = 1; k < UserPrefs.EnergyBarCounter; k++)
         {
             Constants.EnergyAddPrice = Constants.EnergyAddPrice + 50 * (k - 1);
         }
-        this.healthLabel.GetComponent<UILabel>().text = Constants.HealthAddPrice.ToString();
-        this.AttackLabel.GetComponent<UILabel>().text = Constants.AttackAddPrice.ToString();
-        this.EnergyLabel.GetComponent<UILabel>().text = Constants.EnergyAddPrice.ToString();
+        this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
+        this.AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1)).ToString();
+        this.EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
         if (base.gameObject.name.Equals("btnAttacKPurchase"))
         {
-            if (UserPrefs.AttackBarCounter >= 9)
+            if (UserPrefs.AttackBarCounter >= 10)
             {
                 base.transform.FindChild("Background").gameObject.SetActive(false);
                 base.collider.enabled = false;
@@ -259,13 +259,13 @@ public class EvolveMenuListener : MonoBehaviour
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
             }
         }
-        if (base.gameObject.name.Equals("btnEnergyPurchase") && UserPrefs.EnergyBarCounter >= 9)
+        if (base.gameObject.name.Equals("btnEnergyPurchase") && UserPrefs.EnergyBarCounter >= 10)
         {
             base.transform.FindChild("Background").gameObject.SetActive(false);
             base.collider.enabled = false;
             this.EnergyLabel.gameObject.SetActive(false);
         }
-        if (base.gameObject.name.Equals("btnHealthPurchase") && UserPrefs.HealthBarCounter >= 9)
+        if (base.gameObject.name.Equals("btnHealthPurchase") && UserPrefs.HealthBarCounter >= 10)
         {
             base.transform.FindChild("Background").gameObject.SetActive(false);
             base.collider.enabled = false;

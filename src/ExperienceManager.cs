@@ -197,8 +197,8 @@ public class ExperienceManager : MonoBehaviour
                     Instantiate(levelUpEffect, player.transform.position, Quaternion.identity);
                     GameObject.Find("Attack1").GetComponent<EventHandler>().playerUpdatedHealth = playerBaseHealth + UserPrefs.HealthBarCounter*10 + healthUpgradeIncrement * currentExpLevel;
                     GameObject.Find("Attack1").GetComponent<EventHandler>().totalHealth = playerBaseHealth + UserPrefs.HealthBarCounter * 10 + healthUpgradeIncrement * currentExpLevel;
-                    GameObject.Find("Attack1").GetComponent<EventHandler>().playerUpdatedEnergy = playerBaseEnergy + UserPrefs.EnergyBarCounter * 2 + energyUpgradeIncrement + currentExpLevel;
-                    GameObject.Find("Attack1").GetComponent<EventHandler>().totalEnergy = playerBaseEnergy + UserPrefs.EnergyBarCounter * 2 + energyUpgradeIncrement + currentExpLevel;
+                    GameObject.Find("Attack1").GetComponent<EventHandler>().playerUpdatedEnergy = playerBaseEnergy + UserPrefs.EnergyBarCounter * 2 + energyUpgradeIncrement * currentExpLevel;
+                    GameObject.Find("Attack1").GetComponent<EventHandler>().totalEnergy = playerBaseEnergy + UserPrefs.EnergyBarCounter * 2 + energyUpgradeIncrement * currentExpLevel;
                     SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
                     remainingExpPoints = currentExpPoints - expNeeded;
                     currentExpPoints = 0;

@@ -18,12 +18,12 @@ public class HighlightCircleController : MonoBehaviour
 	
 	private void Update()
 	{
+		if(player == null)
+		{
+			player = GameObject.FindWithTag("Player");
+		}
 		if(Vector3.Distance(transform.position, player.transform.position) < detectionRange)
 		{
-			if(player == null)
-			{
-				player = GameObject.FindWithTag("Player");
-			}
 			if(!meshRenderer.enabled)
 			{
 				meshRenderer.enabled = true;

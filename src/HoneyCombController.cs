@@ -12,7 +12,7 @@ public class HoneyCombController : MonoBehaviour
 	private float shrinkRate;
 	private float growRate;
 	public  bool  eatInProgress;
-	private static bool  isEaten;
+	private bool  isEaten;
 	
 	
 	
@@ -60,6 +60,7 @@ public class HoneyCombController : MonoBehaviour
 				{
 					giveExperience();
 					isEaten = true;
+					eatInProgress = false;
 				}
 			}
 			else if(honeyCombTransform.localScale.x < 1)

@@ -15,7 +15,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 	private GameObject player;	// player
 	private GameObject deadAnimal;	// closest animal body in the scene
 	private GameObject[] deadAnimals;	// foundgameobjects of animal bodys
-	private Transform recordedTransform;	// record transform of animal body
+	private Vector3 recordedPosition;	// recorded position of animal body
+	private Quaternion recordedRotation;	// recorded rotation of animal body
 	private RaycastHit hit;	// used a raycast to determine if the animal is near the boundary
 	private Vector3 moveDirection;	// animal travel towards this direction
 	private Vector3 angleDifference;	// difference of angle between two vector3
@@ -75,7 +76,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 				deadAnimal = i;
 			}
 		}
-		recordedTransform = transform;	// record the spawn transform of the animal
+		recordedPosition = transform.position;	// record the spawn transform of the animal
+		recordedRotation = transform.rotation;
 		animalAnim.SetBool ("IsIdle", true);
 		//settings of speed for different animal
 		if(this.gameObject.name.Contains ("Lion")){
@@ -120,7 +122,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 				animalAnim.enabled = true;	// enable animation
 				//record the animal body's transform after x sec
 				if (Time.time > recordedTransformTime + 20) {
-					recordedTransform = transform;
+					recordedPosition = transform.position;
+					recordedRotation = transform.rotation;
 					recordedTransformTime = Time.time;
 				}
 				moveDirection = player.transform.position - transform.position;	// get the relation of direction between the animals and the player
@@ -458,8 +461,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 						//give experience to player
 						GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(27);
 					}
-					toSpawnObject.animalPosition = recordedTransform.position;
-					toSpawnObject.animalRotation = recordedTransform.rotation;
+					toSpawnObject.animalPosition = recordedPosition;
+					toSpawnObject.animalRotation = recordedRotation;
 				} else {
 					isEscape = true;	// wait to regenerate/exit isRegenerate to continue to escape
 					if (fightRound < 0) {
@@ -544,7 +547,7 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 
 	void playSound(string gameObjectName){
 		
-		string stringToCheck = "Clone";
+		string stringToCheck = "(Clone)";
 		int intPosition = gameObjectName.IndexOf (stringToCheck);
 
 		string result = intPosition < 0 ? gameObjectName : gameObjectName.Remove (intPosition, stringToCheck.Length);

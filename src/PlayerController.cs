@@ -106,7 +106,7 @@ public class PlayerController : MonoBehaviour
 
 		HUDMenu = GameObject.Find("Attack1").GetComponent<EventHandler>();
 		
-		emptyBody.transform.Rotate(emptyBody.transform.rotation.x, emptyBody.transform.rotation.y + 187, emptyBody.transform.rotation.z);
+		emptyBody.transform.Rotate(0, 187, 0);
 		
 		playerAnim = GetComponent<Animator>();
 
@@ -148,7 +148,7 @@ public class PlayerController : MonoBehaviour
 	void FixedUpdate () 
 	{
 
-		if (joyStick == null && UserPrefs.accelerometerFactor == 2 && !isLevelFinished)
+		if (joyStick == null && !isLevelFinished)
 		{
 			joyStick = GameObject.FindWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
@@ -563,7 +563,7 @@ public class PlayerController : MonoBehaviour
 	{
 		if (!isdead)
 		{
-			if (playerAnim.GetBool("IsIdle"))
+			if (playerAnim.GetBool("IsIdle") || !isAttack)
 			{
 				previousState = 0;
 			}
@@ -616,7 +616,7 @@ public class PlayerController : MonoBehaviour
 			{
 				if (hitColliders[i].CompareTag("Type1Animal"))
 				{
-					if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < detectRadius && hitColliders[i].GetComponent<Type1NPCAnimalController>().isDead)
+					if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < detectRadius && hitColliders[i].GetComponent<Type1NPCAnimalController>() != null && hitColliders[i].GetComponent<Type1NPCAnimalController>().isDead)
 					{
 						isEat = true;
 						eatAnimation();
@@ -690,6 +690,7 @@ public class PlayerController : MonoBehaviour
 		{
 			int fovType = 0;
 			isAttack = true;
+			attackedAnimal = null;
 
 			Collider[] hitColliders = Physics.OverlapSphere(playerTransform.position, detectRadius);
 			

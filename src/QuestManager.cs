@@ -319,7 +319,7 @@ public class QuestManager : MonoBehaviour {
             if (ExperienceManager.currentQuest >= 0)
             {
 
-                    SingeltonBase<GAManager>.Instance.LogDesignEvent("Quest"+(ExperienceManager.currentQuest+1) + "::Complete");
+                    SingeltonBase<GAManager>.Instance.LogDesignEvent("Quest"+ExperienceManager.currentQuest + "::Complete");
 
             }
 
@@ -419,8 +419,8 @@ public class QuestManager : MonoBehaviour {
         Constants.currentQuestCount = selectedQuestCreatuersList.Count;
 
 
-        // pass list reference to local selected quest
-        selectedQuest = selectedQuestCreatuersList;
+        // pass a copy of the list to local selected quest, so that kills leave questInfo whole
+        selectedQuest = new List<string>(selectedQuestCreatuersList);
 
 
 

@@ -74,7 +74,7 @@ public class SupportController : MonoBehaviour {
 
 	void FixedUpdate () {
 
-		if(joyStick == null && UserPrefs.accelerometerFactor == 2)
+		if(joyStick == null)
 		{
 			joyStick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
@@ -113,7 +113,7 @@ public class SupportController : MonoBehaviour {
 			if(Vector3.Distance(player.transform.position,supportTransform.position) < retreatFromAttackRange)
 			{
 				if (targetAnimal.CompareTag ("Type1Animal")) {
-					if (!Type1Controller.isDead) {
+					if (Type1Controller != null ? !Type1Controller.isDead : !targetAnimal.GetComponent<MeatSnatchAnimalController>().isDead) {
 						attackEnemy ();
 					} else {
 						setAttackMode (0);

@@ -18,7 +18,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 
 	private GameObject animalObject;
 
-	private Transform recordedTransform;
+	private Vector3 recordedPosition;
+	private Quaternion recordedRotation;
 
 	private RaycastHit hit;
 
@@ -111,7 +112,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 		eatButtonCollider = GameObject.Find("EatButton").GetComponent<BoxCollider>();
 		eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
 		eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
-		recordedTransform = base.transform;
+		recordedPosition = base.transform.position;
+		recordedRotation = base.transform.rotation;
 		animalAnim.SetBool("IsIdle", value: true);
 		chaseSpeed = 4f;
 		visibleRange = 60f;
@@ -215,7 +217,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 					animalAnim.enabled = true;
 					if (Time.time > recordedTransformTime + 20f)
 					{
-						recordedTransform = base.transform;
+						recordedPosition = base.transform.position;
+						recordedRotation = base.transform.rotation;
 						recordedTransformTime = Time.time;
 					}
 					moveDirection = player.transform.position - base.transform.position;
@@ -580,13 +583,13 @@ public class Type1NPCAnimalController : MonoBehaviour
 				EventHandler component7 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
 				component7.SetExtraXP("+" + 42 + "XP");
 			}
-			toSpawnObject.animalPosition = recordedTransform.position;
-			toSpawnObject.animalRotation = recordedTransform.rotation;
+			toSpawnObject.animalPosition = recordedPosition;
+			toSpawnObject.animalRotation = recordedRotation;
 		}
 		else
 		{
 			isEscape = true;
-			healthBar.transform.FindChild("Health" + (fightRound + 1)).gameObject.SetActive(value: true);
+			healthBar.transform.FindChild("Health" + Mathf.Min(fightRound + 1, 3)).gameObject.SetActive(value: true);
 			fightRound--;
 		}
 	}
@@ -647,7 +650,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 
 	private void playSound(string gameObjectName)
 	{
-		string oldValue = "Clone";
+		string oldValue = "(Clone)";
 		int num = gameObjectName.IndexOf(oldValue);
 		string text = ((num >= 0) ? gameObjectName.Remove(num, oldValue.Length) : gameObjectName);
 		switch (text)

@@ -11,7 +11,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
     private CharacterController animalController;
     private GameObject player;
     private GameObject animalObject;
-    private Transform recordedTransform;
+    private Vector3 recordedPosition;
+    private Quaternion recordedRotation;
 	private RaycastHit hit;
     private UISlider healthBar;
     private BoxCollider eatButtonCollider;
@@ -55,7 +56,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
         eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
         eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
 
-        recordedTransform = transform;
+        recordedPosition = transform.position;
+        recordedRotation = transform.rotation;
         animalAnim.SetBool("IsIdle", true);
 
         chaseSpeed = 3.5f;
@@ -165,7 +167,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
                 animalAnim.enabled = true;
                 if (Time.time > recordedTransformTime + 20f)
                 {
-                    recordedTransform = transform;
+                    recordedPosition = transform.position;
+                    recordedRotation = transform.rotation;
                     recordedTransformTime = Time.time;
                 }
 
@@ -573,8 +576,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
                 attack.SetExtraXP("+" + 16 + "XP");
             }
 
-            toSpawnObject.animalPosition = recordedTransform.position;
-            toSpawnObject.animalRotation = recordedTransform.rotation;
+            toSpawnObject.animalPosition = recordedPosition;
+            toSpawnObject.animalRotation = recordedRotation;
         }
     }
 
@@ -651,7 +654,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 
    private void instantiateVenomEffect()
     {
-        if (this.gameObject.name == "Anaconda")
+        if (this.gameObject.name.Contains("Anaconda"))
         {
             Transform spitPos = this.transform.FindChild("SpitPos");
             GameObject venom = (GameObject)GameObject.Instantiate(Resources.Load("VenomEffect"), spitPos.position, spitPos.rotation);

@@ -15,7 +15,8 @@ public class Type3NPCAnimalController : MonoBehaviour
     private float destroyRange; //range at which the animal gets destroyed
     private Animator animalAnim;
     private CharacterController animalController;
-    private Transform recordedTransform;
+    private Vector3 recordedPosition;
+    private Quaternion recordedRotation;
     private GameObject player;
     private GameObject animalObject;
     private RaycastHit hit;
@@ -51,7 +52,8 @@ public class Type3NPCAnimalController : MonoBehaviour
         eatButtonCollider = GameObject.Find("EatButton").GetComponent<BoxCollider>();
         eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
         eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
-        recordedTransform = gameObject.transform;
+        recordedPosition = gameObject.transform.position;
+        recordedRotation = gameObject.transform.rotation;
         animalAnim.SetBool("IsIdle", true);
         detectionRange = 10f;
         visibleRange = 40f;
@@ -81,7 +83,8 @@ public class Type3NPCAnimalController : MonoBehaviour
                 {
                     if (Time.time > recordedTransformTime + 20f)
                     {
-                        recordedTransform = gameObject.transform;
+                        recordedPosition = gameObject.transform.position;
+                        recordedRotation = gameObject.transform.rotation;
                         recordedTransformTime = Time.time;
                     }
                     // Points from the player to the animal, so moving along it means moving away.
@@ -268,13 +271,13 @@ public class Type3NPCAnimalController : MonoBehaviour
 
     private void death()
     {
-        // The quest update runs only on the first call, because isDead is set after it.
-        EventHandler extraScoreObject = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-        extraScoreObject.SetExtraScore("+" + 25.ToString() + "$");
-        UserPrefs.totalCoins = UserPrefs.totalCoins + 25; //add to coins!        
-
+        // The coins and the quest update come only on the first call, because isDead is set after it.
         if (!isDead)
         {
+            EventHandler extraScoreObject = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
+            extraScoreObject.SetExtraScore("+" + 25.ToString() + "$");
+            UserPrefs.totalCoins = UserPrefs.totalCoins + 25; //add to coins!        
+
             QuestManager q1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
             q1.updateQuest(gameObject.name);
         }
@@ -371,8 +374,8 @@ public class Type3NPCAnimalController : MonoBehaviour
                 }
             }
             //for transform. setsnares, use this to spawn objects
-            toSpawnObject.animalPosition = recordedTransform.position;
-            toSpawnObject.animalRotation = recordedTransform.rotation;
+            toSpawnObject.animalPosition = recordedPosition;
+            toSpawnObject.animalRotation = recordedRotation;
         }
     }
 

@@ -74,6 +74,12 @@ public partial class JobTests
 		Manager.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 		Assert.Equal("menuBGSound", Music.clip.name);
 		Assert.True(Music.isPlaying);
+
+		// An animal that comes into view calls, a respawned one too.
+		Host.Log.Clear();
+		Object.Instantiate(Resources.Load("Animals/Buffalo"), Game.Player.transform.position + new Vector3(20, 0, 0), Quaternion.identity);
+		Host.Play(0.1f);
+		Assert.True(Game.Logged("buffaloSound"));
 	}
 
 	[Fact]
@@ -163,6 +169,16 @@ public partial class JobTests
 		Host.SetTouch(TouchPhase.Moved, 300, 400);
 		Host.Step();
 		Assert.InRange(camera.eulerAngles.y, 14f, 14.2f);
+
+		// A scene without a joystick turns its camera too.
+		Host.RegisterScene("Menu", 1, () => new GameObject("Menu Camera").AddComponent(typeof(CameraRotationController)));
+		Host.LoadScene("Menu");
+		Host.Step();
+		Host.SetTouch(TouchPhase.Began, 640, 400);
+		Host.Step();
+		Host.SetTouch(TouchPhase.Moved, 740, 400);
+		Host.Step();
+		Assert.InRange(GameObject.Find("Menu Camera").transform.eulerAngles.y, 14f, 14.2f);
 	}
 
 	[Fact]

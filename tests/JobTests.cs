@@ -79,6 +79,23 @@ public partial class JobTests
 	}
 
 	[Fact]
+	public void Job02_Move_WorksWhateverControlSettingWasSaved()
+	{
+		Game.Start();
+		UserPrefs.accelerometerFactor = 1;
+		UserPrefs.Family1Counter = 1;
+		UserPrefs.Save();
+		Game.Restart();
+		Game.CloseTutorial();
+		Vector3 start = Game.Player.transform.position;
+		Game.Stick(0, 1);
+		Host.Play(2);
+		Assert.True(Vector3.Distance(start, Game.Player.transform.position) > 4f);
+		Assert.True(Vector3.Distance(Game.Find("SupportPlayer1").transform.position, Game.Player.transform.position) < 3f);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void Job03_Hunt_KillsTheFoxForCoinsXpAndTheQuest()
 	{
 		Game.Start();
@@ -126,6 +143,40 @@ public partial class JobTests
 	}
 
 	[Fact]
+	public void Job03_Hunt_ABodyStruckAgainPaysNoMore()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		GameObject rat = GameObject.Find("Rat");
+		Transform player = Game.Player.transform;
+		rat.transform.position = player.position + player.forward * 1.5f;
+		rat.transform.rotation = player.rotation;
+		Game.Click("Attack1");
+		Host.Play(1.2f);
+		Assert.True(rat.GetComponent<Type3NPCAnimalController>().isDead);
+		Assert.Equal(25, UserPrefs.totalCoins);
+		Game.Click("Attack1");
+		Host.Play(1.2f);
+		Assert.Equal(25, UserPrefs.totalCoins);
+	}
+
+	[Fact]
+	public void Job03_Hunt_AnUnkillableType1OnlyFlees()
+	{
+		Game.Start();
+		Constants.isType1Killable = false;
+		GameObject zebra = (GameObject)Object.Instantiate(Resources.Load("Animals/Zebra"), Scene.Spot(-40, 0), Quaternion.identity);
+		Host.Step();
+		Type1NPCAnimalController controller = zebra.GetComponent<Type1NPCAnimalController>();
+		for (int blows = 0; blows < 4; blows++)
+		{
+			zebra.GetComponentInChildren<UISlider>().sliderValue = 0.01f;
+			controller.getHit(0, 0);
+		}
+		Assert.False(controller.isDead);
+	}
+
+	[Fact]
 	public void Job04_Eat_FeedsThePlayerThenTheBodyDissolvesAndComesBack()
 	{
 		Game.Start();
@@ -166,6 +217,25 @@ public partial class JobTests
 		// Four bites of 4 from 110 health.
 		Assert.InRange(Hud.playerUpdatedHealth, 93.9f, 94.1f);
 
+	}
+
+	[Fact]
+	public void Job05_Predators_ABiteAsAnAttackEndsLeavesThePlayerFreeToMove()
+	{
+		Game.Start();
+		Game.CloseTutorial();
+		PlayerController player = Game.Get<PlayerController>("Player");
+		Animator animator = Game.Get<Animator>("Player");
+		Game.Click("Attack1");
+		while (player.isAttack) Host.Step();
+		// The attack is over but its animation not yet, when the bite lands.
+		Assert.True(animator.GetBool("IsAttack1") || animator.GetBool("IsAttack2"));
+		player.getHit();
+		Host.Play(1);
+		Vector3 start = Game.Player.transform.position;
+		Game.Stick(0, 1);
+		Host.Play(1);
+		Assert.True(Vector3.Distance(start, Game.Player.transform.position) > 2f);
 	}
 
 	[Fact]
@@ -257,6 +327,19 @@ public partial class JobTests
 	{
 		Game.Start();
 		Game.CloseTutorial();
+		GameObject hive = GameObject.Find("BeeHive");
+		StandBy(hive, 1);
+		Game.Hold("EatButton", 2.5f);
+		Assert.Equal(25, UserPrefs.totalCoins);
+		Assert.Equal("+9XP", Game.Get<UILabel>("XPWon").text);
+		Assert.NotNull(GameObject.Find("BeeHive"));
+		// The eaten hive regrows, and takes no bite before it is whole.
+		Host.Play(10);
+		StandBy(hive, 8);
+		StandBy(hive, 1);
+		Assert.False(Shown("EatButton"));
+		Assert.Equal(25, UserPrefs.totalCoins);
+
 		GameObject comb = GameObject.Find("HoneyComb");
 		StandBy(comb, 1);
 		Assert.True(Shown("EatButton"));
@@ -269,21 +352,17 @@ public partial class JobTests
 		Game.Hold("EatButton", 1.5f);
 		Assert.True(comb == null);
 		Assert.True(Game.Bar("HungerBar") > 0.9f);
-		Assert.Equal(10, UserPrefs.totalCoins);
-		Assert.Equal("+2XP", Game.Get<UILabel>("XPWon").text);
-
-		GameObject hive = GameObject.Find("BeeHive");
-		StandBy(hive, 1);
-		Game.Hold("EatButton", 2.5f);
 		Assert.Equal(35, UserPrefs.totalCoins);
-		Assert.Equal("+9XP", Game.Get<UILabel>("XPWon").text);
-		Assert.NotNull(GameObject.Find("BeeHive"));
+		Assert.Equal("+2XP", Game.Get<UILabel>("XPWon").text);
 	}
 
 	[Fact]
 	public void Job09_Carrion_EatingTheGuardedCarrionCountsForQuest10()
 	{
 		StartAtQuest(9);
+		MeatSnatchAnimalController guard = (MeatSnatchAnimalController)Object.FindObjectOfType(typeof(MeatSnatchAnimalController));
+		Vector3 stood = guard.transform.position;
+		string kind = guard.name;
 		GameObject carrion = GameObject.Find("Carrion");
 		Assert.NotNull(carrion);
 		StandBy(carrion, 1);
@@ -291,6 +370,21 @@ public partial class JobTests
 		Game.Hold("EatButton", 2.5f);
 		Assert.True(carrion == null);
 		Assert.Equal("Quest: 11 / 20", Quest.lbl_questNumber.text);
+		Assert.Empty(Host.Exceptions);
+
+		// A guard killed away from its post comes back later at its post.
+		Game.Player.transform.position = stood + new Vector3(10, 0, 0);
+		Host.Play(2);
+		Assert.True(Vector3.Distance(stood, guard.transform.position) > 1f);
+		for (int round = 0; round < 3; round++)
+		{
+			guard.GetComponentInChildren<UISlider>().sliderValue = 0.01f;
+			guard.getHit(0, 0);
+		}
+		Assert.True(guard.isDead);
+		Game.Player.transform.position = stood + new Vector3(30, 0, 0);
+		Host.Play(Game.Get<SpawnManager>("Manager").respawnDelay + 0.1f);
+		Assert.True(Vector3.Distance(stood, GameObject.Find(kind + "(Clone)").transform.position) < 0.5f);
 	}
 
 	[Fact]
@@ -329,6 +423,7 @@ public partial class JobTests
 		xp.saveExp(40);
 		Assert.Equal(2, ExperienceManager.currentExpLevel);
 		Assert.NotNull(GameObject.Find("Anaconda"));
+		Assert.Equal(112f, hud.totalEnergy);
 		Assert.Equal("3", Game.Get<UILabel>("LevelNumber").text);
 		Assert.Equal("7 %", Game.Get<UILabel>("ExperiencePercentage").text);
 
@@ -367,5 +462,14 @@ public partial class JobTests
 		Game.Click("Attack1");
 		Host.Play(3);
 		Assert.True(fox.GetComponentInChildren<UISlider>().sliderValue < 0.6f);
+
+		// They join an attack on a carrion guard too.
+		GameObject guard = ((GameObject)Object.Instantiate(Resources.Load("Quests/MeatSnatchBear"))).transform.FindChild("Bear").gameObject;
+		Host.Play(2);
+		Game.FaceToFace(guard, 2.2f);
+		Game.Click("Attack1");
+		Host.Play(3);
+		Assert.Empty(Host.Exceptions);
+		Assert.True(Vector3.Distance(dog.transform.position, guard.transform.position) < 3f);
 	}
 }

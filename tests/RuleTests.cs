@@ -124,6 +124,25 @@ public class QuestRules
 		Game.Get<ExperienceManager>("Manager").saveExp(14);
 		Assert.Equal(228f, ExperienceManager.totalExpEarned);
 	}
+
+	[Fact]
+	public void AfterAWholeRoundInOneRunEachQuestStillNeedsItsKills()
+	{
+		Game.Start();
+		for (int round = 0; round < 28; round++)
+		{
+			Constants.isDiggingDone = true;
+			foreach (string prey in Quests.questInfo[round % 20].ToArray()) Quests.updateQuest(prey);
+			if (round == 19)
+			{
+				Assert.Equal("Quest: 1 / 20", Number);
+				Quests.updateQuest("Hare");
+				Assert.Equal("Quest: 1 / 20", Number);
+			}
+		}
+		Assert.Equal("Quest: 9 / 20", Number);
+		Assert.Equal("0 / 1", Game.Quest.lbl_1.text);
+	}
 }
 
 public class MenuPriceRules
@@ -133,16 +152,26 @@ public class MenuPriceRules
 	{
 		Game.Start();
 		UserPrefs.EnergyBarCounter = 3;
-		UserPrefs.HealthBarCounter = 9;
-		UserPrefs.totalCoins = 600;
+		UserPrefs.HealthBarCounter = 2;
+		UserPrefs.AttackBarCounter = 9;
+		UserPrefs.totalCoins = 3500;
 		Game.Open(GameManager.GameState.EVOLVEMENU);
 		Assert.Equal("650", Game.Text("EnergyPrice"));
-		Assert.Equal("500", Game.Text("AttackPrice"));
+		Assert.Equal("550", Game.Text("HealthPrice"));
+		Assert.Equal("2300", Game.Text("AttackPrice"));
+		// Each purchase costs what its label shows, and the tenth bar can be bought.
+		Game.Click("btnEnergyPurchase");
+		Assert.Equal(2850, UserPrefs.totalCoins);
+		Assert.Equal("800", Game.Text("EnergyPrice"));
+		Game.Click("btnHealthPurchase");
+		Assert.Equal(2300, UserPrefs.totalCoins);
+		Assert.Equal("650", Game.Text("HealthPrice"));
+		Assert.Equal("800", Game.Text("EnergyPrice"));
 		Game.Click("btnAttacKPurchase");
-		Assert.Equal(100, UserPrefs.totalCoins);
-		Assert.Equal("550", Game.Text("AttackPrice"));
-		Assert.False(Game.Get<Collider>("btnHealthPurchase").enabled);
-		Assert.Null(GameObject.Find("HealthPrice"));
+		Assert.Equal(0, UserPrefs.totalCoins);
+		Assert.Equal(10, UserPrefs.AttackBarCounter);
+		Assert.False(Game.Get<Collider>("btnAttacKPurchase").enabled);
+		Assert.Null(GameObject.Find("AttackPrice"));
 	}
 
 	[Fact]

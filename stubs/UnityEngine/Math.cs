@@ -197,6 +197,7 @@ namespace UnityEngine
 	{
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
 	}
 
