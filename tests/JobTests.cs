@@ -227,7 +227,7 @@ public partial class JobTests
 		PlayerController player = Game.Get<PlayerController>("Player");
 		Animator animator = Game.Get<Animator>("Player");
 		Game.Click("Attack1");
-		while (player.isAttack) Host.Step();
+		for (int frame = 0; frame < 100 && player.isAttack; frame++) Host.Step();
 		// The attack is over but its animation not yet, when the bite lands.
 		Assert.True(animator.GetBool("IsAttack1") || animator.GetBool("IsAttack2"));
 		player.getHit();
