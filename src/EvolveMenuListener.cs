@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class EvolveMenuListener : MonoBehaviour
@@ -15,36 +14,31 @@ public class EvolveMenuListener : MonoBehaviour
 
     private Vector3 upgradeEffectPosition;
 
-    public EvolveMenuListener()
-    {
-    }
-
     private void OnClick()
     {
-        if (base.name.Equals("btnBack"))
+        if (name.Equals("btnBack"))
         {
-            this.Close();
+            Close();
             return;
         }
-        if (base.name.Equals("btnAttacKPurchase"))
+        if (name.Equals("btnAttacKPurchase"))
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
             if (UserPrefs.totalCoins >= Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1) && UserPrefs.AttackBarCounter < 10)
             {
-                this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y + 0.012f, base.transform.position.z - 0.05f);
-                UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y + 0.012f, transform.position.z - 0.05f);
+                Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("Evolve::Upgrade::Attack");
-                int currentPrice = Constants.AttackAddPrice;
-                Constants.AttackAddPrice = currentPrice + 50 * (UserPrefs.AttackBarCounter - 1);
+                Constants.AttackAddPrice += 50 * (UserPrefs.AttackBarCounter - 1);
                 UserPrefs.totalCoins -= Constants.AttackAddPrice;
                 UserPrefs.AttackBarCounter++;
                 UserPrefs.Save();
-                string barName = string.Concat("Attackbar_", UserPrefs.AttackBarCounter.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Attackbar_" + UserPrefs.AttackBarCounter;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                this.AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1)).ToString();
-                this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+                AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1)).ToString();
+                Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
             }
             else if (UserPrefs.totalCoins < Constants.AttackAddPrice)
             {
@@ -71,37 +65,36 @@ public class EvolveMenuListener : MonoBehaviour
             }
             else if (UserPrefs.AttackBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.AttackLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                AttackLabel.gameObject.SetActive(false);
             }
             if (UserPrefs.AttackBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.AttackLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                AttackLabel.gameObject.SetActive(false);
             }
             return;
         }
-        if (base.name.Equals("btnEnergyPurchase"))
+        if (name.Equals("btnEnergyPurchase"))
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
             if (UserPrefs.totalCoins >= Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1) && UserPrefs.EnergyBarCounter < 10)
             {
-                int currentPrice = Constants.EnergyAddPrice;
-                Constants.EnergyAddPrice = currentPrice + 50 * (UserPrefs.EnergyBarCounter - 1);
+                Constants.EnergyAddPrice += 50 * (UserPrefs.EnergyBarCounter - 1);
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("Evolve::Upgrade::Energy");
-                this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y - 0.002f, base.transform.position.z - 0.05f);
-                UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y - 0.002f, transform.position.z - 0.05f);
+                Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                 UserPrefs.totalCoins -= Constants.EnergyAddPrice;
                 UserPrefs.EnergyBarCounter++;
                 UserPrefs.Save();
-                string barName = string.Concat("Energybar_", UserPrefs.EnergyBarCounter.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Energybar_" + UserPrefs.EnergyBarCounter;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                this.EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
-                this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+                EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
+                Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
             }
             else if (UserPrefs.totalCoins < Constants.EnergyAddPrice)
             {
@@ -128,37 +121,36 @@ public class EvolveMenuListener : MonoBehaviour
             }
             else if (UserPrefs.EnergyBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.EnergyLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                EnergyLabel.gameObject.SetActive(false);
             }
             if (UserPrefs.EnergyBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.EnergyLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                EnergyLabel.gameObject.SetActive(false);
             }
         }
-        else if (base.name.Equals("btnHealthPurchase"))
+        else if (name.Equals("btnHealthPurchase"))
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
             if (UserPrefs.totalCoins >= Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1) && UserPrefs.HealthBarCounter < 10)
             {
-                this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y - 0.005f, base.transform.position.z - 0.05f);
-                UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y - 0.005f, transform.position.z - 0.05f);
+                Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
-                int currentPrice = Constants.HealthAddPrice;
-                Constants.HealthAddPrice = currentPrice + 50 * (UserPrefs.HealthBarCounter - 1);
+                Constants.HealthAddPrice += 50 * (UserPrefs.HealthBarCounter - 1);
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("Evolve::Upgrade::Health");
-                this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
+                healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
                 UserPrefs.totalCoins -= Constants.HealthAddPrice;
                 UserPrefs.HealthBarCounter++;
                 UserPrefs.Save();
-                string barName = string.Concat("Healthbar_", UserPrefs.HealthBarCounter.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Healthbar_" + UserPrefs.HealthBarCounter;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
-                this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+                healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
+                Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
             }
             else if (UserPrefs.totalCoins < Constants.HealthAddPrice)
             {
@@ -185,15 +177,15 @@ public class EvolveMenuListener : MonoBehaviour
             }
             else if (UserPrefs.HealthBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.healthLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                healthLabel.gameObject.SetActive(false);
             }
             if (UserPrefs.HealthBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.healthLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                healthLabel.gameObject.SetActive(false);
             }
         }
     }
@@ -202,9 +194,9 @@ public class EvolveMenuListener : MonoBehaviour
     {
         if (GameObject.FindGameObjectWithTag("LevelThankyou") != null)
         {
-            UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelThankyou"));
+            Destroy(GameObject.FindGameObjectWithTag("LevelThankyou"));
         }
-        UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("EvolveMenu"));
+        Destroy(GameObject.FindGameObjectWithTag("EvolveMenu"));
         Resources.UnloadUnusedAssets();
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
         SingeltonBase<MenuManager>.Instance.StartMenu();
@@ -212,8 +204,8 @@ public class EvolveMenuListener : MonoBehaviour
 
     private void Start()
     {
-        this.upgradeEffect = (GameObject)Resources.Load("Effects/UpgradeEffect");
-        this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+        upgradeEffect = (GameObject)Resources.Load("Effects/UpgradeEffect");
+        Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
         Constants.HealthAddPrice = 500;
         Constants.AttackAddPrice = 500;
         Constants.EnergyAddPrice = 500;
@@ -221,55 +213,55 @@ public class EvolveMenuListener : MonoBehaviour
         {
             Constants.HealthAddPrice = Constants.HealthAddPrice + 50 * (i - 1);
         }
-        for (int j = 1; j < UserPrefs.AttackBarCounter; j++)
+        for (int i = 1; i < UserPrefs.AttackBarCounter; i++)
         {
-            Constants.AttackAddPrice = Constants.AttackAddPrice + 50 * (j - 1);
+            Constants.AttackAddPrice = Constants.AttackAddPrice + 50 * (i - 1);
         }
-        for (int k = 1; k < UserPrefs.EnergyBarCounter; k++)
+        for (int i = 1; i < UserPrefs.EnergyBarCounter; i++)
         {
-            Constants.EnergyAddPrice = Constants.EnergyAddPrice + 50 * (k - 1);
+            Constants.EnergyAddPrice = Constants.EnergyAddPrice + 50 * (i - 1);
         }
-        this.healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
-        this.AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1)).ToString();
-        this.EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
-        if (base.gameObject.name.Equals("btnAttacKPurchase"))
+        healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + 50 * (UserPrefs.HealthBarCounter - 1)).ToString();
+        AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + 50 * (UserPrefs.AttackBarCounter - 1)).ToString();
+        EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + 50 * (UserPrefs.EnergyBarCounter - 1)).ToString();
+        if (gameObject.name.Equals("btnAttacKPurchase"))
         {
             if (UserPrefs.AttackBarCounter >= 10)
             {
-                base.transform.FindChild("Background").gameObject.SetActive(false);
-                base.collider.enabled = false;
-                this.AttackLabel.gameObject.SetActive(false);
+                transform.FindChild("Background").gameObject.SetActive(false);
+                collider.enabled = false;
+                AttackLabel.gameObject.SetActive(false);
             }
-            for (int l = 1; l <= UserPrefs.HealthBarCounter; l++)
+            for (int i = 1; i <= UserPrefs.HealthBarCounter; i++)
             {
-                string barName = string.Concat("Healthbar_", l.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Healthbar_" + i;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
             }
-            for (int m = 1; m <= UserPrefs.AttackBarCounter; m++)
+            for (int i = 1; i <= UserPrefs.AttackBarCounter; i++)
             {
-                string barName = string.Concat("Attackbar_", m.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Attackbar_" + i;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
             }
-            for (int n = 1; n <= UserPrefs.EnergyBarCounter; n++)
+            for (int i = 1; i <= UserPrefs.EnergyBarCounter; i++)
             {
-                string barName = string.Concat("Energybar_", n.ToString());
-                UnityEngine.GameObject bar = GameObject.Find(barName);
+                string barName = "Energybar_" + i;
+                GameObject bar = GameObject.Find(barName);
                 bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
             }
         }
-        if (base.gameObject.name.Equals("btnEnergyPurchase") && UserPrefs.EnergyBarCounter >= 10)
+        if (gameObject.name.Equals("btnEnergyPurchase") && UserPrefs.EnergyBarCounter >= 10)
         {
-            base.transform.FindChild("Background").gameObject.SetActive(false);
-            base.collider.enabled = false;
-            this.EnergyLabel.gameObject.SetActive(false);
+            transform.FindChild("Background").gameObject.SetActive(false);
+            collider.enabled = false;
+            EnergyLabel.gameObject.SetActive(false);
         }
-        if (base.gameObject.name.Equals("btnHealthPurchase") && UserPrefs.HealthBarCounter >= 10)
+        if (gameObject.name.Equals("btnHealthPurchase") && UserPrefs.HealthBarCounter >= 10)
         {
-            base.transform.FindChild("Background").gameObject.SetActive(false);
-            base.collider.enabled = false;
-            this.healthLabel.gameObject.SetActive(false);
+            transform.FindChild("Background").gameObject.SetActive(false);
+            collider.enabled = false;
+            healthLabel.gameObject.SetActive(false);
         }
     }
 
@@ -284,6 +276,6 @@ public class EvolveMenuListener : MonoBehaviour
         {
             UserPrefs.totalCoins = 0;
         }
-        this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+        Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class FamilyMenuListener : MonoBehaviour
@@ -29,41 +28,37 @@ public class FamilyMenuListener : MonoBehaviour
 
     private int family2UpgradePrice;
 
-    public FamilyMenuListener()
-    {
-    }
-
     private void OnClick()
     {
-        if (base.name.Equals("btnBack"))
+        if (name.Equals("btnBack"))
         {
-            this.Close();
+            Close();
             return;
         }
-        if (base.name.Equals("btnFamily1Purchase"))
+        if (name.Equals("btnFamily1Purchase"))
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
             if (!UserPrefs.supportAnimal1)
             {
                 if (UserPrefs.totalCoins >= Constants.Family1AddPrice)
                 {
-                    this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y + 0.03f, base.transform.position.z - 0.05f);
-                    UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                    upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y + 0.03f, transform.position.z - 0.05f);
+                    Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                     SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                     SingeltonBase<GAManager>.Instance.LogDesignEvent("Family::Unlock::Member1");
                     UserPrefs.totalCoins = UserPrefs.totalCoins - Constants.Family1AddPrice;
                     UserPrefs.supportAnimal1 = true;
                     UserPrefs.Save();
                     Constants.Family1AddPrice = 100;
-                    this.family1LabelDescription.gameObject.SetActive(true);
-                    this.family1Bars.SetActive(true);
-                    this.family1UnlockLabel.gameObject.SetActive(false);
+                    family1LabelDescription.gameObject.SetActive(true);
+                    family1Bars.SetActive(true);
+                    family1UnlockLabel.gameObject.SetActive(false);
                     UserPrefs.Family1Counter++;
                     UserPrefs.Save();
-                    string barName = string.Concat("Family1bar_", UserPrefs.Family1Counter.ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family1bar_" + UserPrefs.Family1Counter;
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                    this.family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
+                    family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
                 }
                 else if (Constants.Family1AddPrice <= 2500)
                 {
@@ -90,9 +85,9 @@ public class FamilyMenuListener : MonoBehaviour
             {
                 if (UserPrefs.Family1Counter >= 10)
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family1PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family1PriceLabel.gameObject.SetActive(false);
                 }
                 else if (Constants.Family1AddPrice <= 2500)
                 {
@@ -117,53 +112,53 @@ public class FamilyMenuListener : MonoBehaviour
             }
             else
             {
-                this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y + 0.03f, base.transform.position.z - 0.05f);
-                UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y + 0.03f, transform.position.z - 0.05f);
+                Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                 UserPrefs.totalCoins = UserPrefs.totalCoins - Constants.Family1AddPrice;
                 UserPrefs.Save();
                 if (UserPrefs.Family1Counter < 10)
                 {
-                    string barName = string.Concat("Family1bar_", (UserPrefs.Family1Counter + 1).ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family1bar_" + (UserPrefs.Family1Counter + 1);
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
                 if (UserPrefs.Family1Counter == 9)
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family1PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family1PriceLabel.gameObject.SetActive(false);
                 }
                 UserPrefs.Family1Counter++;
                 Constants.Family1AddPrice = Constants.Family1AddPrice + 25 * (UserPrefs.Family1Counter - 1);
-                this.family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
+                family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
             }
             return;
         }
-        if (base.name.Equals("btnFamily2Purchase"))
+        if (name.Equals("btnFamily2Purchase"))
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
             if (!UserPrefs.supportAnimal2)
             {
                 if (UserPrefs.totalCoins >= Constants.Family2AddPrice)
                 {
-                    this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y - 0.01f, base.transform.position.z - 0.05f);
-                    UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                    upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y - 0.01f, transform.position.z - 0.05f);
+                    Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                     SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                     SingeltonBase<GAManager>.Instance.LogDesignEvent("Family::Unlock::Member2");
                     UserPrefs.totalCoins -= Constants.Family2AddPrice;
                     UserPrefs.supportAnimal2 = true;
                     UserPrefs.Save();
                     Constants.Family2AddPrice = 100;
-                    this.family2LabelDescription.gameObject.SetActive(true);
-                    this.family2Bars.SetActive(true);
-                    this.family2UnlockLabel.gameObject.SetActive(false);
+                    family2LabelDescription.gameObject.SetActive(true);
+                    family2Bars.SetActive(true);
+                    family2UnlockLabel.gameObject.SetActive(false);
                     UserPrefs.Family2Counter++;
                     UserPrefs.Save();
-                    string barName = string.Concat("Family2bar_", UserPrefs.Family2Counter.ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family2bar_" + UserPrefs.Family2Counter;
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
-                    this.family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
+                    family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
                 }
                 else if (Constants.Family2AddPrice <= 2500)
                 {
@@ -190,9 +185,9 @@ public class FamilyMenuListener : MonoBehaviour
             {
                 if (UserPrefs.Family2Counter >= 10)
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family2PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family2PriceLabel.gameObject.SetActive(false);
                 }
                 else if (Constants.Family2AddPrice <= 2500)
                 {
@@ -217,26 +212,26 @@ public class FamilyMenuListener : MonoBehaviour
             }
             else
             {
-                this.upgradeEffectPosition = new Vector3(base.transform.position.x + 0.5f, base.transform.position.y - 0.01f, base.transform.position.z - 0.05f);
-                UnityEngine.Object.Instantiate(this.upgradeEffect, this.upgradeEffectPosition, base.transform.rotation);
+                upgradeEffectPosition = new Vector3(transform.position.x + 0.5f, transform.position.y - 0.01f, transform.position.z - 0.05f);
+                Instantiate(upgradeEffect, upgradeEffectPosition, transform.rotation);
                 SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UPGRADESOUND);
                 UserPrefs.totalCoins -= Constants.Family2AddPrice;
                 UserPrefs.Save();
                 if (UserPrefs.Family2Counter < 10)
                 {
-                    string barName = string.Concat("Family2bar_", (UserPrefs.Family2Counter + 1).ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family2bar_" + (UserPrefs.Family2Counter + 1);
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
                 if (UserPrefs.Family2Counter == 9)
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family2PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family2PriceLabel.gameObject.SetActive(false);
                 }
                 UserPrefs.Family2Counter++;
                 Constants.Family2AddPrice = Constants.Family2AddPrice + 25 * (UserPrefs.Family2Counter - 1);
-                this.family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
+                family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
             }
             return;
         }
@@ -246,9 +241,9 @@ public class FamilyMenuListener : MonoBehaviour
     {
         if (GameObject.FindGameObjectWithTag("LevelThankyou") != null)
         {
-            UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelThankyou"));
+            Destroy(GameObject.FindGameObjectWithTag("LevelThankyou"));
         }
-        UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("FamilyMenu"));
+        Destroy(GameObject.FindGameObjectWithTag("FamilyMenu"));
         Resources.UnloadUnusedAssets();
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
         SingeltonBase<MenuManager>.Instance.StartMenu();
@@ -256,16 +251,16 @@ public class FamilyMenuListener : MonoBehaviour
 
     private void Start()
     {
-        this.upgradeEffect = (GameObject)Resources.Load("Effects/UpgradeEffect");
-        this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
-        if (base.gameObject.name.Equals("btnFamily1Purchase"))
+        upgradeEffect = (GameObject)Resources.Load("Effects/UpgradeEffect");
+        Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+        if (gameObject.name.Equals("btnFamily1Purchase"))
         {
             if (!UserPrefs.supportAnimal1)
             {
                 Constants.Family1AddPrice = 1200;
-                this.family1LabelDescription.gameObject.SetActive(false);
-                this.family1Bars.SetActive(false);
-                this.family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
+                family1LabelDescription.gameObject.SetActive(false);
+                family1Bars.SetActive(false);
+                family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
             }
             else
             {
@@ -274,73 +269,73 @@ public class FamilyMenuListener : MonoBehaviour
                 {
                     Constants.Family1AddPrice = Constants.Family1AddPrice + 25 * (i - 1);
                 }
-                this.family1LabelDescription.gameObject.SetActive(true);
-                this.family1Bars.SetActive(true);
-                this.family1UnlockLabel.gameObject.SetActive(false);
-                this.family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
-                for (int j = 1; j <= UserPrefs.Family1Counter; j++)
+                family1LabelDescription.gameObject.SetActive(true);
+                family1Bars.SetActive(true);
+                family1UnlockLabel.gameObject.SetActive(false);
+                family1PriceLabel.GetComponent<UILabel>().text = Constants.Family1AddPrice.ToString();
+                for (int i = 1; i <= UserPrefs.Family1Counter; i++)
                 {
-                    string barName = string.Concat("Family1bar_", j.ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family1bar_" + i;
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
                 if (UserPrefs.Family1Counter > 9)
                 {
-                    string lastBarName = string.Concat("Family1bar_", 10.ToString());
-                    UnityEngine.GameObject lastBar = GameObject.Find(lastBarName);
+                    string lastBarName = "Family1bar_10";
+                    GameObject lastBar = GameObject.Find(lastBarName);
                     lastBar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
-                if (UserPrefs.Family1Counter > 9 && base.gameObject.name == "btnFamily1Purchase")
+                if (UserPrefs.Family1Counter > 9 && gameObject.name == "btnFamily1Purchase")
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family1PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family1PriceLabel.gameObject.SetActive(false);
                 }
             }
             if (!UserPrefs.supportAnimal2)
             {
                 Constants.Family2AddPrice = 1200;
-                this.family2LabelDescription.gameObject.SetActive(false);
-                this.family2Bars.SetActive(false);
-                this.family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
+                family2LabelDescription.gameObject.SetActive(false);
+                family2Bars.SetActive(false);
+                family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
             }
             else
             {
                 Constants.Family2AddPrice = 100;
-                for (int k = 1; k <= UserPrefs.Family2Counter; k++)
+                for (int i = 1; i <= UserPrefs.Family2Counter; i++)
                 {
-                    Constants.Family2AddPrice = Constants.Family2AddPrice + 25 * (k - 1);
+                    Constants.Family2AddPrice = Constants.Family2AddPrice + 25 * (i - 1);
                 }
-                this.family2LabelDescription.gameObject.SetActive(true);
-                this.family2Bars.SetActive(true);
-                this.family2UnlockLabel.gameObject.SetActive(false);
-                this.family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
-                for (int l = 1; l <= UserPrefs.Family2Counter; l++)
+                family2LabelDescription.gameObject.SetActive(true);
+                family2Bars.SetActive(true);
+                family2UnlockLabel.gameObject.SetActive(false);
+                family2PriceLabel.GetComponent<UILabel>().text = Constants.Family2AddPrice.ToString();
+                for (int i = 1; i <= UserPrefs.Family2Counter; i++)
                 {
-                    string barName = string.Concat("Family2bar_", l.ToString());
-                    UnityEngine.GameObject bar = GameObject.Find(barName);
+                    string barName = "Family2bar_" + i;
+                    GameObject bar = GameObject.Find(barName);
                     bar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
                 if (UserPrefs.Family2Counter > 9)
                 {
-                    string lastBarName = string.Concat("Family2bar_", 10.ToString());
-                    UnityEngine.GameObject lastBar = GameObject.Find(lastBarName);
+                    string lastBarName = "Family2bar_10";
+                    GameObject lastBar = GameObject.Find(lastBarName);
                     lastBar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
                 }
-                if (UserPrefs.Family2Counter >= 9 && base.gameObject.name == "btnFamily2Purchase")
+                if (UserPrefs.Family2Counter >= 9 && gameObject.name == "btnFamily2Purchase")
                 {
-                    base.transform.FindChild("Background").gameObject.SetActive(false);
-                    base.collider.enabled = false;
-                    this.family2PriceLabel.gameObject.SetActive(false);
+                    transform.FindChild("Background").gameObject.SetActive(false);
+                    collider.enabled = false;
+                    family2PriceLabel.gameObject.SetActive(false);
                 }
                 UserPrefs.Save();
             }
         }
-        if (base.gameObject.name.Equals("btnFamily2Purchase") && UserPrefs.Family2Counter >= 10)
+        if (gameObject.name.Equals("btnFamily2Purchase") && UserPrefs.Family2Counter >= 10)
         {
-            base.transform.FindChild("Background").gameObject.SetActive(false);
-            base.collider.enabled = false;
-            this.family2PriceLabel.gameObject.SetActive(false);
+            transform.FindChild("Background").gameObject.SetActive(false);
+            collider.enabled = false;
+            family2PriceLabel.gameObject.SetActive(false);
         }
     }
 
@@ -350,11 +345,11 @@ public class FamilyMenuListener : MonoBehaviour
         {
             UserPrefs.totalCoins = 0;
         }
-        this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+        Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
     }
 
     public void UpdateCoins()
     {
-        this.Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
+        Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
     }
 }
