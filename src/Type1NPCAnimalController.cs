@@ -1,5 +1,3 @@
-using System;
-using PreviewLabs;
 using UnityEngine;
 
 public class Type1NPCAnimalController : MonoBehaviour
@@ -112,9 +110,9 @@ public class Type1NPCAnimalController : MonoBehaviour
 		eatButtonCollider = GameObject.Find("EatButton").GetComponent<BoxCollider>();
 		eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
 		eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
-		recordedPosition = base.transform.position;
-		recordedRotation = base.transform.rotation;
-		animalAnim.SetBool("IsIdle", value: true);
+		recordedPosition = transform.position;
+		recordedRotation = transform.rotation;
+		animalAnim.SetBool("IsIdle", true);
 		chaseSpeed = 4f;
 		visibleRange = 60f;
 		detectionRange = 12f;
@@ -195,16 +193,16 @@ public class Type1NPCAnimalController : MonoBehaviour
 		}
 		attackCount = 2;
 		animalAnim.enabled = false;
-		healthBar.transform.FindChild("Health3").gameObject.SetActive(value: true);
-		healthBar.transform.FindChild("Health2").gameObject.SetActive(value: false);
-		healthBar.transform.FindChild("Health1").gameObject.SetActive(value: false);
+		healthBar.transform.FindChild("Health3").gameObject.SetActive(true);
+		healthBar.transform.FindChild("Health2").gameObject.SetActive(false);
+		healthBar.transform.FindChild("Health1").gameObject.SetActive(false);
 	}
 
 	private void FixedUpdate()
 	{
 		if (!isDead)
 		{
-			if (Constants.isEscapeSpray && Vector3.Distance(player.transform.position, base.transform.position) < detectionRange)
+			if (Constants.isEscapeSpray && Vector3.Distance(player.transform.position, transform.position) < detectionRange)
 			{
 				animalAnim.enabled = true;
 				escapePlayer();
@@ -212,26 +210,26 @@ public class Type1NPCAnimalController : MonoBehaviour
 			else
 			{
 				healthRegenerate();
-				if (Vector3.Distance(player.transform.position, base.transform.position) < visibleRange)
+				if (Vector3.Distance(player.transform.position, transform.position) < visibleRange)
 				{
 					animalAnim.enabled = true;
 					if (Time.time > recordedTransformTime + 20f)
 					{
-						recordedPosition = base.transform.position;
-						recordedRotation = base.transform.rotation;
+						recordedPosition = transform.position;
+						recordedRotation = transform.rotation;
 						recordedTransformTime = Time.time;
 					}
-					moveDirection = player.transform.position - base.transform.position;
+					moveDirection = player.transform.position - transform.position;
 					if (!hasPlayedSound)
 					{
 						playSound(animalObject.name);
 						hasPlayedSound = true;
 					}
-					if (Vector3.Distance(player.transform.position, base.transform.position) < detectionRange)
+					if (Vector3.Distance(player.transform.position, transform.position) < detectionRange)
 					{
 						if (!isEscape)
 						{
-							if (Vector3.Distance(player.transform.position, base.transform.position) < attackRange)
+							if (Vector3.Distance(player.transform.position, transform.position) < attackRange)
 							{
 								attackPlayer();
 							}
@@ -270,11 +268,11 @@ public class Type1NPCAnimalController : MonoBehaviour
 
 	private void layDead()
 	{
-		if (Vector3.Distance(base.transform.position, player.transform.position) > destroyRange && !isEaten)
+		if (Vector3.Distance(transform.position, player.transform.position) > destroyRange && !isEaten)
 		{
 			dissolveBody();
 		}
-		if (Vector3.Distance(base.transform.position, player.transform.position) < attackRange && eatProgressBar.sliderValue <= 0f && !isEaten)
+		if (Vector3.Distance(transform.position, player.transform.position) < attackRange && eatProgressBar.sliderValue <= 0f && !isEaten)
 		{
 			dissolveBody();
 		}
@@ -335,13 +333,13 @@ public class Type1NPCAnimalController : MonoBehaviour
 			animalController.Move(Vector3.down * Time.deltaTime);
 		}
 		animalAnim.SetFloat("Speed", speedCalculation());
-		animalController.Move(base.transform.TransformDirection(Vector3.forward) * speedCalculation() * chaseSpeed * Time.deltaTime);
+		animalController.Move(transform.TransformDirection(Vector3.forward) * speedCalculation() * chaseSpeed * Time.deltaTime);
 		lastRecordedSpeed = chaseSpeed;
 	}
 
 	private void escapePlayer()
 	{
-		moveDirection = base.transform.position - player.transform.position;
+		moveDirection = transform.position - player.transform.position;
 		moveDirection = new Vector3(moveDirection.x, 0f, moveDirection.z);
 		if (moveDirection != Vector3.zero)
 		{
@@ -367,12 +365,12 @@ public class Type1NPCAnimalController : MonoBehaviour
 			locomotionAnimation();
 		}
 		animalAnim.SetFloat("Speed", 0f);
-		Vector3 vector = base.transform.TransformDirection(Vector3.forward);
-		if (Physics.Raycast(base.transform.position, vector, out hit, 20f))
+		Vector3 forward = transform.TransformDirection(Vector3.forward);
+		if (Physics.Raycast(transform.position, forward, out hit, 20f))
 		{
-			if (hit.transform != base.transform && (hit.collider.gameObject.CompareTag("Tree") || hit.collider.gameObject.CompareTag("Rock") || hit.collider.gameObject.CompareTag("TreeTrunk")))
+			if (hit.transform != transform && (hit.collider.gameObject.CompareTag("Tree") || hit.collider.gameObject.CompareTag("Rock") || hit.collider.gameObject.CompareTag("TreeTrunk")))
 			{
-				base.transform.Rotate(0f, Time.deltaTime * 40f, 0f);
+				transform.Rotate(0f, Time.deltaTime * 40f, 0f);
 				isBoundary = true;
 			}
 			else
@@ -387,12 +385,12 @@ public class Type1NPCAnimalController : MonoBehaviour
 		}
 		if (isBoundary)
 		{
-			animalController.Move(vector.normalized * casualWalkSpeed * Time.deltaTime);
+			animalController.Move(forward.normalized * casualWalkSpeed * Time.deltaTime);
 		}
 		else
 		{
-			animalController.Move(base.transform.TransformDirection(Vector3.forward) * casualWalkSpeed * Time.deltaTime);
-			base.transform.Rotate(0f, 1f * Time.deltaTime, 0f);
+			animalController.Move(transform.TransformDirection(Vector3.forward) * casualWalkSpeed * Time.deltaTime);
+			transform.Rotate(0f, 1f * Time.deltaTime, 0f);
 		}
 		if (!noInvoke)
 		{
@@ -403,45 +401,43 @@ public class Type1NPCAnimalController : MonoBehaviour
 
 	private void idleAnimation()
 	{
-		animalAnim.SetBool("IsIdle", value: true);
-		animalAnim.SetBool("IsAttack", value: false);
-		animalAnim.SetBool("IsLocomotion", value: false);
+		animalAnim.SetBool("IsIdle", true);
+		animalAnim.SetBool("IsAttack", false);
+		animalAnim.SetBool("IsLocomotion", false);
 	}
 
 	private void locomotionAnimation()
 	{
-		animalAnim.SetBool("IsLocomotion", value: true);
-		animalAnim.SetBool("IsIdle", value: false);
-		animalAnim.SetBool("IsAttack", value: false);
+		animalAnim.SetBool("IsLocomotion", true);
+		animalAnim.SetBool("IsIdle", false);
+		animalAnim.SetBool("IsAttack", false);
 	}
 
 	private void attackAnimation()
 	{
-		animalAnim.SetBool("IsAttack", value: true);
-		animalAnim.SetBool("IsLocomotion", value: false);
-		animalAnim.SetBool("IsIdle", value: false);
+		animalAnim.SetBool("IsAttack", true);
+		animalAnim.SetBool("IsLocomotion", false);
+		animalAnim.SetBool("IsIdle", false);
 	}
 
 	private void deathAnimation()
 	{
-		animalAnim.SetBool("IsLocomotion", value: false);
-		animalAnim.SetBool("IsIdle", value: false);
-		animalAnim.SetBool("IsAttack", value: false);
-		animalAnim.SetBool("IsDeath", value: true);
+		animalAnim.SetBool("IsLocomotion", false);
+		animalAnim.SetBool("IsIdle", false);
+		animalAnim.SetBool("IsAttack", false);
+		animalAnim.SetBool("IsDeath", true);
 	}
 
 	private void death()
 	{
 		if (!isDead)
 		{
-			EventHandler component = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-			component.SetExtraScore("+" + 75.ToString() + "$");
+			GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraScore("+" + 75 + "$");
 			UserPrefs.totalCoins += 75;
-			GameObject.FindWithTag("Manager").GetComponent<HealthManager>().hideHealthBar(base.transform);
+			GameObject.FindWithTag("Manager").GetComponent<HealthManager>().hideHealthBar(transform);
 			isDead = true;
 			deathAnimation();
-			QuestManager component2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
-			component2.updateQuest(animalObject.name);
+			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>().updateQuest(animalObject.name);
 		}
 	}
 
@@ -457,11 +453,11 @@ public class Type1NPCAnimalController : MonoBehaviour
 	{
 		if (!isEaten)
 		{
-			EventHandler component = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-			component.SetExtraScore("+" + 20.ToString() + "$");
+			EventHandler attack = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
+			attack.SetExtraScore("+" + 20 + "$");
 			UserPrefs.totalCoins += 20;
 			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(5);
-			component.SetExtraXP("+" + 5.ToString() + "XP");
+			attack.SetExtraXP("+" + 5 + "XP");
 			isEaten = true;
 			GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
 			GameObject.FindWithTag("Manager").GetComponent<HealthManager>().killenemy(animalObject);
@@ -473,7 +469,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 		isStop = true;
 		noInvoke = false;
 		idleAnimation();
-		Invoke("idleToWalk", 5f + UnityEngine.Random.Range(1, 3));
+		Invoke("idleToWalk", 5f + Random.Range(1, 3));
 	}
 
 	private void idleToWalk()
@@ -487,14 +483,14 @@ public class Type1NPCAnimalController : MonoBehaviour
 	{
 		rot = Quaternion.LookRotation(moveDirection);
 		rot = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, rot, Time.deltaTime * rotateSpeed);
+		transform.rotation = Quaternion.Slerp(transform.rotation, rot, Time.deltaTime * rotateSpeed);
 	}
 
 	private void runAway()
 	{
 		rot = Quaternion.LookRotation(moveDirection);
 		rot = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, rot, Time.deltaTime * runAwayTurnSpeed);
+		transform.rotation = Quaternion.Slerp(transform.rotation, rot, Time.deltaTime * runAwayTurnSpeed);
 	}
 
 	public void getHit(int attackFrom, int supportChildID)
@@ -519,69 +515,62 @@ public class Type1NPCAnimalController : MonoBehaviour
 		{
 			death();
 			index = animalObject.name.IndexOf(removeString);
-			string text = ((index >= 0) ? animalObject.name.Remove(index, removeString.Length) : animalObject.name);
-			if (text.Equals("Lion") && !expDelivered)
+			string killedPrey = ((index >= 0) ? animalObject.name.Remove(index, removeString.Length) : animalObject.name);
+			if (killedPrey.Equals("Lion") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 0;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(35);
-				EventHandler component = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component.SetExtraXP("+" + 35 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 35 + "XP");
 			}
-			else if (text.Equals("Lioness") && !expDelivered)
+			else if (killedPrey.Equals("Lioness") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 1;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(35);
-				EventHandler component2 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component2.SetExtraXP("+" + 35 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 35 + "XP");
 			}
-			else if (text.Equals("Bear") && !expDelivered)
+			else if (killedPrey.Equals("Bear") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 2;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(27);
-				EventHandler component3 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component3.SetExtraXP("+" + 27 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 27 + "XP");
 			}
-			else if (text.Equals("Zebra") && !expDelivered)
+			else if (killedPrey.Equals("Zebra") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 3;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(17);
-				EventHandler component4 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component4.SetExtraXP("+" + 17 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 17 + "XP");
 			}
-			else if (text.Equals("Buffalo") && !expDelivered)
+			else if (killedPrey.Equals("Buffalo") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 4;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(22);
-				EventHandler component5 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component5.SetExtraXP("+" + 22 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 22 + "XP");
 			}
-			else if (text.Equals("Rhino") && !expDelivered)
+			else if (killedPrey.Equals("Rhino") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 12;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(47);
-				EventHandler component6 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component6.SetExtraXP("+" + 47 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 47 + "XP");
 			}
-			else if (text.Equals("Elephant") && !expDelivered)
+			else if (killedPrey.Equals("Elephant") && !expDelivered)
 			{
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 13;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(42);
-				EventHandler component7 = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-				component7.SetExtraXP("+" + 42 + "XP");
+				GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>().SetExtraXP("+" + 42 + "XP");
 			}
 			toSpawnObject.animalPosition = recordedPosition;
 			toSpawnObject.animalRotation = recordedRotation;
@@ -589,26 +578,26 @@ public class Type1NPCAnimalController : MonoBehaviour
 		else
 		{
 			isEscape = true;
-			healthBar.transform.FindChild("Health" + Mathf.Min(fightRound + 1, 3)).gameObject.SetActive(value: true);
+			healthBar.transform.FindChild("Health" + Mathf.Min(fightRound + 1, 3)).gameObject.SetActive(true);
 			fightRound--;
 		}
 	}
 
 	public void deliverAttackType1()
 	{
-		if (!playerController.getDeathStatus() && Vector3.Distance(player.transform.position, base.transform.position) < 3f)
+		if (!playerController.getDeathStatus() && Vector3.Distance(player.transform.position, transform.position) < 3f)
 		{
 			if (animalObject.name.Contains("Rhino"))
 			{
-				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(rhinoBaseAttack + 1.5f * (float)PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + (float)(UserPrefs.questIterations * 5));
+				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(rhinoBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
 			}
 			else if (animalObject.name.Contains("Elephant"))
 			{
-				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(elephantBaseAttack + 1.5f * (float)PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + (float)(UserPrefs.questIterations * 5));
+				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(elephantBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
 			}
 			else
 			{
-				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(animalBaseAttack + 1.5f * (float)PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + (float)(UserPrefs.questIterations * 5));
+				GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(animalBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
 			}
 			player.GetComponent<PlayerController>().hitTime = Time.time;
 			if (attackCount > 0)
@@ -628,32 +617,32 @@ public class Type1NPCAnimalController : MonoBehaviour
 
 	private float scale(float OldMin, float OldMax, float NewMin, float NewMax, float OldValue)
 	{
-		float num = OldMax - OldMin;
-		float num2 = NewMax - NewMin;
-		return (OldValue - OldMin) * num2 / num + NewMin;
+		float OldRange = OldMax - OldMin;
+		float NewRange = NewMax - NewMin;
+		return (OldValue - OldMin) * NewRange / OldRange + NewMin;
 	}
 
 	private float speedCalculation()
 	{
-		float num;
-		if (Vector3.Distance(player.transform.position, base.transform.position) / 9.3f < 1f)
+		float speed;
+		if (Vector3.Distance(player.transform.position, transform.position) / 9.3f < 1f)
 		{
-			num = 0.9f - Vector3.Distance(player.transform.position, base.transform.position) / 9.3f;
-			if (num < 0.1f)
+			speed = 0.9f - Vector3.Distance(player.transform.position, transform.position) / 9.3f;
+			if (speed < 0.1f)
 			{
-				num = 0.1f;
+				speed = 0.1f;
 			}
-			return num;
+			return speed;
 		}
 		return 0.1f;
 	}
 
 	private void playSound(string gameObjectName)
 	{
-		string oldValue = "(Clone)";
-		int num = gameObjectName.IndexOf(oldValue);
-		string text = ((num >= 0) ? gameObjectName.Remove(num, oldValue.Length) : gameObjectName);
-		switch (text)
+		string toRemove = "(Clone)";
+		int position = gameObjectName.IndexOf(toRemove);
+		string animalName = ((position >= 0) ? gameObjectName.Remove(position, toRemove.Length) : gameObjectName);
+		switch (animalName)
 		{
 		case "Lion":
 			SingeltonBase<SoundManager>.Instance.PlayPreySound(0);
