@@ -190,7 +190,7 @@ public class EventHandler : MonoBehaviour
 
 			if(Time.time >= timeStamp + timeInterval)
 			{
-				GUITexture blooddd = GameObject.Find("BloodyScreen").gameObject.GetComponent<GUITexture>();	
+				GUITexture blooddd = GameObject.Find("BloodyScreen").GetComponent<GUITexture>();	
 				timeStamp = Time.time;
 				setBackground(blooddd);
 			}
@@ -209,7 +209,7 @@ public class EventHandler : MonoBehaviour
 
 				if(!fadeHealth)
 				{
-				HealthPanel.gameObject.GetComponent<UIPanel>().alpha = 0.5f;
+				HealthPanel.GetComponent<UIPanel>().alpha = 0.5f;
 					fadeHealth = true;
 					Invoke("ResetFadeHealth", 0.5f);
 				}
@@ -220,7 +220,7 @@ public class EventHandler : MonoBehaviour
 		else
 		{
 			healthSound = false;
-			HealthPanel.gameObject.GetComponent<UIPanel>().alpha = 1.0f;
+			HealthPanel.GetComponent<UIPanel>().alpha = 1.0f;
 		}
 		
 	}
@@ -232,8 +232,8 @@ public class EventHandler : MonoBehaviour
 	
 	public void SetExtraScore(string str)
 	{
-		CoinsWonPanel.gameObject.GetComponent<UIPanel>().alpha = 1.0f;
-		CoinsWon.GetComponent<UILabel>().text = str.ToString();
+		CoinsWonPanel.GetComponent<UIPanel>().alpha = 1.0f;
+		CoinsWon.GetComponent<UILabel>().text = str;
 		TweenAlpha.Begin(CoinsWon.GetComponent<UILabel>().gameObject, 1, 0);
 		iTween.MoveTo(CoinsWon.gameObject, iTween.Hash("position", new Vector3(CoinsWon.gameObject.transform.localPosition.x, CoinsWon.gameObject.transform.localPosition.y+0.25f, CoinsWon.gameObject.transform.localPosition.z),"time", 3, "islocal", true));
 		Invoke("resetExtraScore", 3);
@@ -243,14 +243,14 @@ public class EventHandler : MonoBehaviour
 	void resetExtraScore() {
 		TweenAlpha.Begin(CoinsWon.GetComponent<UILabel>().gameObject, 0, 1);
 		iTween.MoveTo(CoinsWon.gameObject, iTween.Hash("position", new Vector3(CoinsWon.gameObject.transform.localPosition.x, CoinsWon.gameObject.transform.localPosition.y-0.25f, CoinsWon.gameObject.transform.localPosition.z),"time", 0.1f, "islocal", true));
-		CoinsWonPanel.gameObject.GetComponent<UIPanel>().alpha = 0.0f;
+		CoinsWonPanel.GetComponent<UIPanel>().alpha = 0.0f;
    }
 	
 	//XP Won
 	public void SetExtraXP(string str)
 	{
-		XPWonPanel.gameObject.GetComponent<UIPanel>().alpha = 1.0f;
-		XPWon.GetComponent<UILabel>().text = str.ToString();
+		XPWonPanel.GetComponent<UIPanel>().alpha = 1.0f;
+		XPWon.GetComponent<UILabel>().text = str;
 		TweenAlpha.Begin(XPWon.GetComponent<UILabel>().gameObject, 1, 0);
 		iTween.MoveTo(XPWon.gameObject, iTween.Hash("position", new Vector3(XPWon.gameObject.transform.localPosition.x, XPWon.gameObject.transform.localPosition.y+0.25f, XPWon.gameObject.transform.localPosition.z),"time", 3, "islocal", true));
 		Invoke("resetExtraXP", 3);
@@ -260,12 +260,12 @@ public class EventHandler : MonoBehaviour
 	void resetExtraXP() {
 		TweenAlpha.Begin(XPWon.GetComponent<UILabel>().gameObject, 0, 1);
 		iTween.MoveTo(XPWon.gameObject, iTween.Hash("position", new Vector3(XPWon.gameObject.transform.localPosition.x, XPWon.gameObject.transform.localPosition.y-0.25f, XPWon.gameObject.transform.localPosition.z),"time", 0.1f, "islocal", true));
-		XPWonPanel.gameObject.GetComponent<UIPanel>().alpha = 0.0f;
+		XPWonPanel.GetComponent<UIPanel>().alpha = 0.0f;
    }
 		
 	void ResetFadeHealth()
 	{
-		HealthPanel.gameObject.GetComponent<UIPanel>().alpha = 1.0f;
+		HealthPanel.GetComponent<UIPanel>().alpha = 1.0f;
 		Invoke("SetFadeHealth", 0.5f);
 	}
 	

@@ -69,7 +69,7 @@ public class ExperienceManager : MonoBehaviour
             expNeeded = expLookupTable[0];
             totalExpEarned = 0;
 
-            GameObject.Find("Attack1").GetComponent<EventHandler>().expGain((float)(currentExpPoints) / (float)expNeeded, currentExpLevel);
+            GameObject.Find("Attack1").GetComponent<EventHandler>().expGain(currentExpPoints / expNeeded, currentExpLevel);
             
             PreviewLabs.PlayerPrefs.SetBool("gameStarted", gameStarted);
             PreviewLabs.PlayerPrefs.SetInt("currentExpLevel", currentExpLevel);
@@ -89,7 +89,7 @@ public class ExperienceManager : MonoBehaviour
             expNeeded = PreviewLabs.PlayerPrefs.GetFloat("expNeeded");
             totalExpEarned = PreviewLabs.PlayerPrefs.GetFloat("totalExpEarned");
             currentQuest = PreviewLabs.PlayerPrefs.GetInt("currentQuest",currentQuest);
-            GameObject.Find("Attack1").GetComponent<EventHandler>().expGain((float)(currentExpPoints) / (float)expNeeded, currentExpLevel);
+            GameObject.Find("Attack1").GetComponent<EventHandler>().expGain(currentExpPoints / expNeeded, currentExpLevel);
             Constants.updatedHareSpeed = 2 + (currentExpLevel / 20f);
             Constants.updatedRatSpeed = 1.5f + (currentExpLevel / 20f);
         }
@@ -226,7 +226,7 @@ public class ExperienceManager : MonoBehaviour
                 }
                 else
                 {
-                    GameObject.Find("Attack1").GetComponent<EventHandler>().expGain((float)(currentExpPoints) / (float)(expNeeded), currentExpLevel);
+                    GameObject.Find("Attack1").GetComponent<EventHandler>().expGain(currentExpPoints / expNeeded, currentExpLevel);
                     
 
                     PreviewLabs.PlayerPrefs.SetInt("currentExpLevel", currentExpLevel);

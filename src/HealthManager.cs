@@ -68,7 +68,7 @@ public class HealthManager : MonoBehaviour {
 					// In the early game, when quest and level are both at most 2, each attack
 					// upgrade counts 25 instead of 1.
 					if(ExperienceManager.currentQuest <= 2 && ExperienceManager.currentExpLevel <= 2){
-						barXScale = barXScale = 1f / (type2AnimalHealth / (playerBaseAttack + UserPrefs.AttackBarCounter * 25 + PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel")));
+						barXScale = 1f / (type2AnimalHealth / (playerBaseAttack + UserPrefs.AttackBarCounter * 25 + PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel")));
 					}else{
 						barXScale = 1f / (type2AnimalHealth / (playerBaseAttack + UserPrefs.AttackBarCounter * 1 + PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel")));
 					}

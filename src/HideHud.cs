@@ -19,6 +19,6 @@ public class HideHud : MonoBehaviour
 	/// </summary>
 	private void hidehud()
 	{
-		GameObject.FindGameObjectWithTag("Hud").gameObject.SetActive(false);
+		GameObject.FindGameObjectWithTag("Hud").SetActive(false);
 	}
 }

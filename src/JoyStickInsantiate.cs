@@ -31,7 +31,7 @@ public class JoyStickInsantiate : MonoBehaviour
 				Debug.LogError("destroy the joystick ");
 			GameObject joyStickGameObject = GameObject.FindGameObjectWithTag("Single Joystick");
 			if(joyStickGameObject != null)
-			Destroy(joyStickGameObject.gameObject);
+			Destroy(joyStickGameObject);
 			}
 		}
 		

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class LevelRewardMenu : MonoBehaviour
@@ -17,7 +16,7 @@ public class LevelRewardMenu : MonoBehaviour
 		// NGUI sends OnClick here; only the object named btnOk acts.
 		if (gameObject.name.Equals("btnOk"))
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("RewardMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("RewardMenu"));
             Application.Quit();
         }
 	}

@@ -399,8 +399,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
             GameObject.FindWithTag("Manager").GetComponent<HealthManager>().hideHealthBar(this.transform);
             GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>().sliderValue = 1f;
            
-            QuestManager q = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
-            q.updateQuest(animalObject.name);
+            GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>().updateQuest(animalObject.name);
         }
     }
 

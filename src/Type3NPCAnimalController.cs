@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -275,11 +274,10 @@ public class Type3NPCAnimalController : MonoBehaviour
         if (!isDead)
         {
             EventHandler extraScoreObject = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-            extraScoreObject.SetExtraScore("+" + 25.ToString() + "$");
+            extraScoreObject.SetExtraScore("+" + 25 + "$");
             UserPrefs.totalCoins = UserPrefs.totalCoins + 25; //add to coins!        
 
-            QuestManager q1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
-            q1.updateQuest(gameObject.name);
+            GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>().updateQuest(gameObject.name);
         }
 
         isDead = true;
@@ -305,10 +303,10 @@ public class Type3NPCAnimalController : MonoBehaviour
         if (!isEaten)
         {
             EventHandler extraScoreObject = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-            extraScoreObject.SetExtraScore("+" + 5.ToString() + "$");
+            extraScoreObject.SetExtraScore("+" + 5 + "$");
             UserPrefs.totalCoins = UserPrefs.totalCoins + 5; //add to coins!
             GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(2);
-            extraScoreObject.SetExtraXP("+" + 2.ToString() + "XP");
+            extraScoreObject.SetExtraXP("+" + 2 + "XP");
             isEaten = true;
             GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
             GameObject.FindWithTag("Manager").GetComponent<HealthManager>().killenemy(gameObject);
