@@ -19,7 +19,7 @@ public class QuestManager : MonoBehaviour {
 
     // index is the questNumber
 
-    public List<string>[] questInfo = new List<string>[20];
+    public List<string>[] questInfo = new List<string>[Constants.totalQuests];
 
     //  selectedQuest contains the list of names of the creatures to be hunted for current selected quest
 
@@ -92,7 +92,7 @@ public class QuestManager : MonoBehaviour {
         SingeltonBase<AdsManager>.Instance.RequestForMopubAd();
 
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < Constants.totalQuests; i++)
         {
             questInfo[i] = new List<string>();
             loadQuest(i);
@@ -338,7 +338,7 @@ public class QuestManager : MonoBehaviour {
 
             // reset game quests (when game is completed)
 
-            if (ExperienceManager.currentQuest >= 20)
+            if (ExperienceManager.currentQuest >= Constants.totalQuests)
             {
                 resetGameQuests();
 			
