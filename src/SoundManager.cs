@@ -60,14 +60,14 @@ public class SoundManager : SingeltonBase<SoundManager> {
 				if (isDualSound) {
 						// Requires an object tagged DayNightManager with a DayNightController.
 						if(GameObject.FindGameObjectWithTag ("DayNightManager").GetComponent<DayNightController>().currentPhase == DayNightController.Phase.NIGHT){
-								audio.clip = nightBGSound as AudioClip;
+								audio.clip = nightBGSound;
 						}else{
-								audio.clip = menuBGSound as AudioClip;
+								audio.clip = menuBGSound;
 						}
 
 						isGamePlaySound = false;
 				} else {
-						audio.clip = gamePlayBGSound as AudioClip;
+						audio.clip = gamePlayBGSound;
 						isGamePlaySound = true;
 				}
 
@@ -90,52 +90,52 @@ public class SoundManager : SingeltonBase<SoundManager> {
 		public void PlayPreySound (int preyId) {
 		switch (preyId) {
 				case 0 :
-						gamePlayEffectsSource.PlayOneShot (lionRoarSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (lionRoarSound);
 						break;
 				case 1 :
-						gamePlayEffectsSource.PlayOneShot (bearGrowlSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (bearGrowlSound);
 						break;
 				case 2 :
-						gamePlayEffectsSource.PlayOneShot (zebraSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (zebraSound);
 						break;
 				case 3 :
-						gamePlayEffectsSource.PlayOneShot (buffaloSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (buffaloSound);
 						break;
 				case 4 :
-						gamePlayEffectsSource.PlayOneShot (wolfSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (wolfSound);
 						break;
 				case 5 :
-						gamePlayEffectsSource.PlayOneShot (foxSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (foxSound);
 						break;
 				case 6 :
-						gamePlayEffectsSource.PlayOneShot (deerSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (deerSound);
 						break;
 				case 7 :
-						gamePlayEffectsSource.PlayOneShot (annacondaSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (annacondaSound);
 						break;
 				case 8 :
-						gamePlayEffectsSource.PlayOneShot (wildCatSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (wildCatSound);
 						break;
 				case 9 :
-						gamePlayEffectsSource.PlayOneShot (ratSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (ratSound);
 						break;
 				case 10 :
-						gamePlayEffectsSource.PlayOneShot (rabbitSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (rabbitSound);
 						break;
 				case 11 :
-						gamePlayEffectsSource.PlayOneShot (rhinoSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (rhinoSound);
 						break;
 				case 12 :
-						gamePlayEffectsSource.PlayOneShot (elephantSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (elephantSound);
 						break;
 				case 13 :
-						gamePlayEffectsSource.PlayOneShot (sheepSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (sheepSound);
 						break;
 				case 14 :
-						gamePlayEffectsSource.PlayOneShot (stagSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (stagSound);
 						break;
 				case 15 :
-						gamePlayEffectsSource.PlayOneShot (goatSound as AudioClip);
+						gamePlayEffectsSource.PlayOneShot (goatSound);
 						break;
 				}
 		}
@@ -227,9 +227,9 @@ public class SoundManager : SingeltonBase<SoundManager> {
 					// switch only happens after gameplay music.
 					if (isGamePlaySound) {
 							if(GameObject.FindGameObjectWithTag ("DayNightManager").GetComponent<DayNightController>().currentPhase == DayNightController.Phase.NIGHT){
-									audio.clip = nightBGSound as AudioClip;
+									audio.clip = nightBGSound;
 							}else{
-									audio.clip = menuBGSound as AudioClip;
+									audio.clip = menuBGSound;
 							}
 
 								isGamePlaySound = false;
@@ -237,7 +237,7 @@ public class SoundManager : SingeltonBase<SoundManager> {
 						}
 				} else {
 						if (false == isGamePlaySound) {
-						audio.clip = gamePlayBGSound as AudioClip;
+						audio.clip = gamePlayBGSound;
 								isGamePlaySound = true;
 								audio.Play ();
 						}
@@ -251,7 +251,7 @@ public class SoundManager : SingeltonBase<SoundManager> {
 	}
 
 	private void ButtonClickSound () {
-		gamePlayEffectsSource.PlayOneShot (buttonClickSound as AudioClip);
+		gamePlayEffectsSource.PlayOneShot (buttonClickSound);
 	}
 
 	/// <summary>
@@ -279,7 +279,7 @@ public class SoundManager : SingeltonBase<SoundManager> {
 	/// Restarts the clip even if it is already playing, and leaves isGamePlaySound unchanged.
 	/// </summary>
 	private void PlayMenuBGSound () {
-		audio.clip = menuBGSound as AudioClip;
+		audio.clip = menuBGSound;
 		audio.Play ();
 	}
 
@@ -301,7 +301,7 @@ public class SoundManager : SingeltonBase<SoundManager> {
 	/// Like PlayMenuBGSound, this leaves isGamePlaySound unchanged.
 	/// </summary>
 	private void PlayNightBGSound () {
-		audio.clip = nightBGSound as AudioClip;
+		audio.clip = nightBGSound;
 		audio.Play ();
 	}
 
