@@ -8,10 +8,10 @@ public class DestroyPaticles : MonoBehaviour {
 	
 	void DestroyEffect () {
 		// Removal happens one second after this call, not at once.
-		Invoke("desroy", 1f);
+		Invoke("destroy", 1f);
 	}
 
-    void desroy()
+    void destroy()
     {
 		Destroy(gameObject);
     }

@@ -190,9 +190,9 @@ public class EventHandler : MonoBehaviour
 
 			if(Time.time >= timeStamp + timeInterval)
 			{
-				GUITexture blooddd = GameObject.Find("BloodyScreen").GetComponent<GUITexture>();	
+				GUITexture bloodyScreen = GameObject.Find("BloodyScreen").GetComponent<GUITexture>();	
 				timeStamp = Time.time;
-				setBackground(blooddd);
+				setBackground(bloodyScreen);
 			}
 			
 			

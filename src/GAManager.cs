@@ -39,7 +39,7 @@ public class GAManager : SingeltonBase<GAManager> {
 
     }
 
-    public void LogErrorEvent(GA_Error.SeverityType serverityType,string error)
+    public void LogErrorEvent(GA_Error.SeverityType severityType,string error)
     {
         if (UserPrefs.isAmazonBuild)
         {
@@ -47,7 +47,7 @@ public class GAManager : SingeltonBase<GAManager> {
         }
         else
         {
-            GA.API.Error.NewEvent(serverityType, error);
+            GA.API.Error.NewEvent(severityType, error);
         }
 
     }

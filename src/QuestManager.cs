@@ -415,12 +415,12 @@ public class QuestManager : MonoBehaviour {
 
     public void setQuestCount()
     {
-        List<string> selectedQuestCreatuersList = questInfo[ExperienceManager.currentQuest];
-        Constants.currentQuestCount = selectedQuestCreatuersList.Count;
+        List<string> selectedQuestCreaturesList = questInfo[ExperienceManager.currentQuest];
+        Constants.currentQuestCount = selectedQuestCreaturesList.Count;
 
 
         // pass a copy of the list to local selected quest, so that kills leave questInfo whole
-        selectedQuest = new List<string>(selectedQuestCreatuersList);
+        selectedQuest = new List<string>(selectedQuestCreaturesList);
 
 
 

@@ -23,11 +23,11 @@ public class Test : MonoBehaviour {
 	{
 		if(isLerp)
 		{
-			lerpCalulcate();
+			lerpCalculate();
 		}
 	}
 
-	private float lerpCalulcate()
+	private float lerpCalculate()
 	{
 		float timeSinceLerpStarted = Time.time - lerpStartingTime;
 		float percentageComplete = timeSinceLerpStarted / timeToReduceSpeed;
