@@ -285,8 +285,8 @@ public class GameManagerRules
 	}
 }
 
-/// <summary>The rules of the classes that the first commit lacked.</summary>
-public class AddedClassRules
+/// <summary>Saved progress, respawns and the level timer.</summary>
+public class PrefsSpawnAndTimerRules
 {
 	[Fact]
 	public void UserPrefs_SaveKeepsTheValuesForTheNextStart()

@@ -2,13 +2,13 @@ using PreviewLabs;
 using UnityEngine;
 using Xunit;
 
-public partial class JobTests
+public partial class PlayTests
 {
 	static GameManager Manager { get { return Game.Manager; } }
 	static AudioSource Music { get { return SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource>(); } }
 
 	[Fact]
-	public void Job13_Evolve_UpgradesGetDearerAndShortOfCoinsGoToTheStore()
+	public void Evolve_UpgradesGetDearerAndShortOfCoinsGoToTheStore()
 	{
 		Game.Start();
 		UserPrefs.totalCoins = 1200;
@@ -31,7 +31,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job14_Store_AnswersUnpaidAndAPaidAnswerAddsCoinsAndStopsAds()
+	public void Store_AnswersUnpaidAndAPaidAnswerAddsCoinsAndStopsAds()
 	{
 		Game.Start();
 		Manager.PurchasePackage("com.brilaro.wilddog.coins8000");
@@ -53,7 +53,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job15_Sound_MutesUnmutesAndMusicFollowsTheState()
+	public void Sound_MutesUnmutesAndMusicFollowsTheState()
 	{
 		Game.Start();
 		Manager.ChangeState(GameManager.SoundState.MUTESOUND);
@@ -83,7 +83,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job16_StatesAndMenus_OpenTheirMenusAndClosingReturnsToTheMainMenu()
+	public void StatesAndMenus_OpenTheirMenusAndClosingReturnsToTheMainMenu()
 	{
 		Game.Start();
 		Game.Open(GameManager.GameState.PAUSED);
@@ -109,7 +109,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job17_Tutorial_AcceptRejectAndCloseLeadingToTheQuestPanel()
+	public void Tutorial_AcceptRejectAndCloseLeadingToTheQuestPanel()
 	{
 		Game.Start();
 		Assert.Equal("Complete this levele in 70 seconds without any fault to earn bonus points.", Game.Text("ChallengeText"));
@@ -135,7 +135,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job18_Pause_TheResetButtonStopsTimeAndAsksToLeave()
+	public void Pause_TheResetButtonStopsTimeAndAsksToLeave()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -148,7 +148,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job19_Touch_DragTurnsTheCameraAndATouchBringsUpTheJoystick()
+	public void Touch_DragTurnsTheCameraAndATouchBringsUpTheJoystick()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -182,7 +182,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job20_AnimalSelectionCamera_GlidesToTheNextPlaceAndRemembersIt()
+	public void AnimalSelectionCamera_GlidesToTheNextPlaceAndRemembersIt()
 	{
 		Game.Start();
 		GameObject camera = new GameObject("SelectionCamera");
@@ -211,7 +211,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job21_HudEffects_PopupsRiseAndFadeAndLowHealthWarns()
+	public void HudEffects_PopupsRiseAndFadeAndLowHealthWarns()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -237,7 +237,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job22_SmallBehaviours_LabelsFadesAndOkButtons()
+	public void SmallBehaviours_LabelsFadesAndOkButtons()
 	{
 		Game.Start();
 		UserPrefs.totalCoins = 75;
@@ -267,7 +267,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job22_SmallBehaviours_NearThePlayerCleanUpAndHiding()
+	public void SmallBehaviours_NearThePlayerCleanUpAndHiding()
 	{
 		Game.Start();
 		Host.Step();
@@ -302,7 +302,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job23_Services_AnalyticsSignInCoinsAndRestore()
+	public void Services_AnalyticsSignInCoinsAndRestore()
 	{
 		Game.Start();
 		Assert.Contains("design GameLaunch::Splash", GA.Events);
@@ -330,7 +330,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job24_DayAndNight_MenusAtNightPlayTheNightTrack()
+	public void DayAndNight_MenusAtNightPlayTheNightTrack()
 	{
 		Game.Start();
 		DayNightController sky = Game.Get<DayNightController>("DayNightManager");

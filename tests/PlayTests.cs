@@ -3,8 +3,8 @@ using PreviewLabs;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, through the example's scene.</summary>
-public partial class JobTests
+/// <summary>What the game does, played through the example's scene as a player would.</summary>
+public partial class PlayTests
 {
 	static QuestUIListener Quest { get { return Game.Quest; } }
 	static EventHandler Hud { get { return Game.Get<EventHandler>("Attack1"); } }
@@ -23,7 +23,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job01_Start_ShowsTheHudAndReadsSavedProgressBack()
+	public void Start_ShowsTheHudAndReadsSavedProgressBack()
 	{
 		Game.Start();
 		Assert.Equal("Quest: 1 / 20", Quest.lbl_questNumber.text);
@@ -50,7 +50,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job02_Move_WalksRunsTurnsAndIdles()
+	public void Move_WalksRunsTurnsAndIdles()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -79,7 +79,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job02_Move_WorksWhateverControlSettingWasSaved()
+	public void Move_WorksWhateverControlSettingWasSaved()
 	{
 		Game.Start();
 		UserPrefs.accelerometerFactor = 1;
@@ -96,7 +96,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job03_Hunt_KillsTheFoxForCoinsXpAndTheQuest()
+	public void Hunt_KillsTheFoxForCoinsXpAndTheQuest()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -111,7 +111,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job03_Hunt_Type1FightsThreeRoundsFleeingBetween()
+	public void Hunt_Type1FightsThreeRoundsFleeingBetween()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -143,7 +143,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job03_Hunt_ABodyStruckAgainPaysNoMore()
+	public void Hunt_ABodyStruckAgainPaysNoMore()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -161,7 +161,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job03_Hunt_AnUnkillableType1OnlyFlees()
+	public void Hunt_AnUnkillableType1OnlyFlees()
 	{
 		Game.Start();
 		Constants.isType1Killable = false;
@@ -177,7 +177,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job04_Eat_FeedsThePlayerThenTheBodyDissolvesAndComesBack()
+	public void Eat_FeedsThePlayerThenTheBodyDissolvesAndComesBack()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -202,7 +202,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job05_Predators_BiteAndFlinchThePlayerWhilePreyFlees()
+	public void Predators_BiteAndFlinchThePlayerWhilePreyFlees()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -220,7 +220,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job05_Predators_ABiteAsAnAttackEndsLeavesThePlayerFreeToMove()
+	public void Predators_ABiteAsAnAttackEndsLeavesThePlayerFreeToMove()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -239,7 +239,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job05_Predators_PreyFleesAndSteersRoundATree()
+	public void Predators_PreyFleesAndSteersRoundATree()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -254,7 +254,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job06_HungerAndDeath_StarvingKillsThePlayerAndTheLevelReloads()
+	public void HungerAndDeath_StarvingKillsThePlayerAndTheLevelReloads()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -276,7 +276,7 @@ public partial class JobTests
 	}
 }
 
-public partial class JobTests
+public partial class PlayTests
 {
 	static void StartAtQuest(int quest)
 	{
@@ -293,7 +293,7 @@ public partial class JobTests
 	static bool Shown(string button) { return Game.Get<Collider>(button).enabled; }
 
 	[Fact]
-	public void Job07_Dig_BringsARatOutOfTheBurrowWhichOpensAgainAfterTenSeconds()
+	public void Dig_BringsARatOutOfTheBurrowWhichOpensAgainAfterTenSeconds()
 	{
 		StartAtQuest(6);
 		Assert.Equal("burrow", Quest.image_1.spriteName);
@@ -323,7 +323,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job08_Honey_CombsFeedThePlayerAndPay()
+	public void Honey_CombsFeedThePlayerAndPay()
 	{
 		Game.Start();
 		Game.CloseTutorial();
@@ -357,7 +357,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job09_Carrion_EatingTheGuardedCarrionCountsForQuest10()
+	public void Carrion_EatingTheGuardedCarrionCountsForQuest10()
 	{
 		StartAtQuest(9);
 		MeatSnatchAnimalController guard = (MeatSnatchAnimalController)Object.FindObjectOfType(typeof(MeatSnatchAnimalController));
@@ -388,7 +388,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job10_Quests_BothTargetsFinishTheQuestWhichPaysAndShowsTheNext()
+	public void Quests_BothTargetsFinishTheQuestWhichPaysAndShowsTheNext()
 	{
 		StartAtQuest(4);
 		QuestManager quests = Game.Get<QuestManager>("MainCamera");
@@ -408,7 +408,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job11_Experience_LevelsUnlockTheSnakeAndAreReadBack()
+	public void Experience_LevelsUnlockTheSnakeAndAreReadBack()
 	{
 		Game.Start();
 		ExperienceManager xp = Game.Get<ExperienceManager>("Manager");
@@ -434,7 +434,7 @@ public partial class JobTests
 	}
 
 	[Fact]
-	public void Job12_Family_BoughtDogsFollowAndJoinTheAttack()
+	public void Family_BoughtDogsFollowAndJoinTheAttack()
 	{
 		Game.Start();
 		UserPrefs.totalCoins = 1300;

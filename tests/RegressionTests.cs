@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The two plain slips of the first commit.</summary>
-public class SlipTests
+/// <summary>A meat snatcher bites only a live player; the thank-you popup names package 3's coins.</summary>
+public class RegressionTests
 {
 	[Fact]
 	public void MeatSnatcherBite_HurtsALivePlayer()
