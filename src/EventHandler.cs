@@ -154,7 +154,7 @@ public class EventHandler : MonoBehaviour
 		colliderControl		  = false;
 		
 		
-		levelNumber.text = (UserPrefs.remainingUnlockAnimal).ToString();
+		levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
 	}
 	
 	public void setBackground(GUITexture tex)
@@ -489,7 +489,7 @@ public class EventHandler : MonoBehaviour
 			expPercentage	= 	GameObject.FindWithTag("ExperiencePercentage").GetComponent<UILabel>();
 		}
 		expBar.sliderValue = exp;
-		levelNumber.text = (UserPrefs.remainingUnlockAnimal).ToString();
+		levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
 		expPercentage.text = ((exp*100).ToString("F0") + " %");
 	}
 	

@@ -68,7 +68,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
         destroyRange = 23f;
 
         //custom animal speed
-        if ((animalObject).name.Contains("Fox"))
+        if (animalObject.name.Contains("Fox"))
         {
             runAwayTranslateSpeed = 2f;
             moveSpeed = 0.9f;
